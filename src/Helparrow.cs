@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Repeats an iTween value animation of the texture offset every 2 s, ignoring time scale.
+/// </summary>
+public class Helparrow : MonoBehaviour {
+	public Material Thismat;
+
+	private float Offsetval;
+	// Use this for initialization
+	void Start () {
+		Thismat = GetComponent<Renderer> ().material;
+		Vector2 Tempval = Thismat.mainTextureOffset;
+		Offsetval = Tempval.x;
+		InvokeRepeating ("Seteverytime", 0f, 2f);
+	}
+	void Seteverytime(){
+		// Each update is sent to "Idletime". The offset is changed only by Setoffset, and
+		// Setoffset is not the method named here.
+		iTween.ValueTo (gameObject, iTween.Hash ("from", Offsetval, "to", Offsetval + 5, "time", 2, "delay", 0, "onupdatetarget", gameObject, "onupdate", "Idletime", "ignoretimescale", true, "easetype", iTween.EaseType.easeInOutBounce));
+	}
+    /// <summary>
+    /// Adds newval to the current x offset, so the offset builds up from calls instead of being set
+    /// outright.
+    /// </summary>
+    void Setoffset(float newval)
+    {
+		Vector2 Tempval = Thismat.mainTextureOffset;
+		Offsetval = Tempval.x;
+		Offsetval += newval;
+		Tempval = new Vector2 (Offsetval, Tempval.y);
+
+		Thismat.mainTextureOffset=Tempval;
+	}
+
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,6 @@
+public enum TransformProperty
+{
+	POSITION,
+	ROTATION,
+	SCALE
+}
