@@ -59,11 +59,11 @@ foreach(Transform wp in Cop1pos.transform)
 		}
 iTween.MoveTo(Cop1,iTween.Hash("Path",Movepos,"time",1.5,"easetype","Linear","islocal",false));
 	
-	if(Playercontrols.Mee.Direction==Playercontrols.Turndirection.Left)
+	if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Left)
 	{
 	iTween.RotateTo(Cop1,iTween.Hash("y",270,"time",0.75,"delay",0,"easetype","Linear","islocal",false));
 	}
-	else if(Playercontrols.Mee.Direction==Playercontrols.Turndirection.Left)
+	else if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Left)
 	{
 	iTween.RotateTo(Cop1,iTween.Hash("y",0,"time",0.75,"delay",0,"easetype","Linear","islocal",false));
 	}

@@ -12,10 +12,9 @@ public class Collisionchecker : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Unity only calls a method spelled OnCollisionEnter, so this one never runs from the engine;
-	/// only an explicit call reaches it.
+	/// The engine calls it on each new contact with a solid collider.
 	/// </summary>
-	void OnCollsionEnter(Collision col) {
+	void OnCollisionEnter(Collision col) {
 		if (col.gameObject.tag == "Obstacle") {
 			if(!_playerref.Isshield || !_playerref.Isinvisible ){
 			if(!_playerref.Iscrashed){

@@ -112,7 +112,7 @@ public class EnemyCar : MonoBehaviour
 			// when turning, 2 lower) and Reset runs after 1 s.
 			if(name=="Side_Hit"){
 				DisableTriggers(true);
-				if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Straight){
+				if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Forward){
 
 				iTween.MoveTo(gameObject,iTween.Hash("x",Playercam.Mee.transform.position.x,"y",Playercam.Mee.transform.position.y-2f,"z",Playercam.Mee.transform.position.z+20f,
 				                                     "islocal",isLocal,"time",1,"easetype",iTween.EaseType.linear,"onComplete","Reset","onCompleteTarget",gameObject));
@@ -126,7 +126,7 @@ public class EnemyCar : MonoBehaviour
 
 				}
 			}else if(name=="FrontNBack"){
-				if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Straight){
+				if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Forward){
 					iTween.MoveTo (gameObject, iTween.Hash ("x", transform.position.x+5f, "y", transform.position.y, "z",Position(carpos,transform.position).z+45f,
 					                                        "time", 0.3, "easetype", iTween.EaseType.linear, "islocal", isLocal));
 				}else if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Right){
@@ -145,7 +145,7 @@ public class EnemyCar : MonoBehaviour
 			if(name=="Side_Hit"){
 				DisableTriggers(true);
 
-				if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Straight){
+				if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Forward){
 					iTween.MoveTo (gameObject, iTween.Hash ("x",Position(carpos,transform.position).x, "y", transform.position.y, "z",Position(carpos,transform.position).z+10f,
 					                                        "time", 0.3, "easetype", iTween.EaseType.easeOutExpo, "islocal", isLocal));
 				}else if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Right){
@@ -159,7 +159,7 @@ public class EnemyCar : MonoBehaviour
 				StopPlayer();
 				Playercollisions.Mee.Carcrashed();
 				DisableTriggers(false);
-				if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Straight){
+				if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Forward){
 					iTween.MoveTo (gameObject, iTween.Hash ("x",transform.position.x, "y", transform.position.y, "z",Position(carpos,transform.position).z+2f,
 					                                        "time", 0.3, "easetype", iTween.EaseType.easeOutExpo, "islocal", isLocal));
 				}else if(Playercontrols.Mee.Direction==Playercontrols.Carstate.Right){

@@ -15,9 +15,8 @@ public class Helparrow : MonoBehaviour {
 		InvokeRepeating ("Seteverytime", 0f, 2f);
 	}
 	void Seteverytime(){
-		// Each update is sent to "Idletime". The offset is changed only by Setoffset, and
-		// Setoffset is not the method named here.
-		iTween.ValueTo (gameObject, iTween.Hash ("from", Offsetval, "to", Offsetval + 5, "time", 2, "delay", 0, "onupdatetarget", gameObject, "onupdate", "Idletime", "ignoretimescale", true, "easetype", iTween.EaseType.easeInOutBounce));
+		// Each update is sent to Setoffset, which moves the texture offset.
+		iTween.ValueTo (gameObject, iTween.Hash ("from", Offsetval, "to", Offsetval + 5, "time", 2, "delay", 0, "onupdatetarget", gameObject, "onupdate", "Setoffset", "ignoretimescale", true, "easetype", iTween.EaseType.easeInOutBounce));
 	}
     /// <summary>
     /// Adds newval to the current x offset, so the offset builds up from calls instead of being set

@@ -185,7 +185,7 @@ public class Playercam : MonoBehaviour {
             }
             else {
                 Vector3 AiPos = Targetobj.transform.position;
-                if (_playerref.Direction == Playercontrols.Carstate.Centre){
+                if (_playerref.Direction == Playercontrols.Carstate.Forward){
                         transform.position = Vector3.Lerp(transform.position,
                         new Vector3(AiPos.x, AiPos.y + Height, AiPos.z - Distance), Speed * Time.deltaTime);
                     }
@@ -199,7 +199,7 @@ public class Playercam : MonoBehaviour {
                     }
                 }
             } else {
-                if (_playerref.Direction == Playercontrols.Carstate.Centre){
+                if (_playerref.Direction == Playercontrols.Carstate.Forward){
                     Vector3 AiPos = Targetobj.transform.position;
                     transform.position = Vector3.Lerp(transform.position,
                     new Vector3(AiPos.x, AiPos.y + Height, AiPos.z - Distance), Speed * Time.deltaTime);

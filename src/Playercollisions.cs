@@ -54,6 +54,7 @@ public class Playercollisions : MonoBehaviour
 
         // The first check comes after 1 s, then every 0.5 s.
         InvokeRepeating("Checkforattachtrack", 1f, 0.5f);
+        InvokeRepeating("MoveAIVehicles", 1f, 0.5f);
 
         if (UIcontrol.Mee)
         {
