@@ -112,7 +112,16 @@ namespace UnityEngine
 			var ps = m.GetParameters();
 			object[] args = ps.Length == 0 ? new object[0] : new[] { Convert(arg, ps[0].ParameterType) };
 			try { return m.Invoke(mb, args); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); return null; }
+			catch (TargetInvocationException e) { Report(e.InnerException, mb.GetType().Name + "." + name); return null; }
+		}
+
+		/// <summary>As in Unity, a script's exception is logged and the frame goes on.</summary>
+		public static readonly List<string> Errors = new List<string>();
+		static void Report(Exception e, string where)
+		{
+			string line = "Exception in " + where + ": " + e.GetType().Name + ": " + e.Message;
+			Errors.Add(line + "\n" + e.StackTrace);
+			Debug.Log(line);
 		}
 
 		static object Convert(object value, Type type)
@@ -144,7 +153,10 @@ namespace UnityEngine
 		static void Advance(Coroutine co)
 		{
 			co.stepFrame = Time.frameCount;
-			if (!co.routine.MoveNext()) { co.done = true; return; }
+			bool more;
+			try { more = co.routine.MoveNext(); }
+			catch (Exception e) { Report(e, co.owner.GetType().Name + " coroutine"); more = false; }
+			if (!more) { co.done = true; return; }
 			if (co.routine.Current is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
 		}
 
