@@ -120,8 +120,9 @@ namespace UnityEngine
 		static void Report(Exception e, string where)
 		{
 			string line = "Exception in " + where + ": " + e.GetType().Name + ": " + e.Message;
+			bool first = !Errors.Any(x => x.StartsWith(line));
 			Errors.Add(line + "\n" + e.StackTrace);
-			Debug.Log(line);
+			Debug.Log(first ? line + "\n" + string.Join("\n", (e.StackTrace ?? "").Split('\n').Take(4)) : line);
 		}
 
 		static object Convert(object value, Type type)
@@ -212,7 +213,7 @@ namespace UnityEngine
 		{
 			for (var t = from.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized && !f.IsInitOnly) f.SetValue(to, CopyValue(f.GetValue(from), map));
+					if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly) f.SetValue(to, CopyValue(f.GetValue(from), map));
 		}
 
 		static object CopyValue(object v, Dictionary<object, object> map)

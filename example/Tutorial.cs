@@ -1,0 +1,51 @@
+// The race with the tutorial: the help page and its texts, and the help triggers that
+// Playercollisions names, laid along the first straight in the order a player meets them.
+using UnityEngine;
+using static Build;
+
+public static partial class Scenes
+{
+	static void Tutorialparts()
+	{
+		var help = Obj("Helppage").AddComponent<Helppage>();
+		var sets = Obj("Helpsets", GameObject.Find("UI").transform, new Vector3(0, 1, 0));
+		help.Allsets = sets;
+		GameObject Hint(string name, string text) => Text(name, sets.transform, 0, 0, text).gameObject;
+		help.Leftswipetxt = Hint("Leftswipetxt", "Swipe left to change lane");
+		help.Rightswipetxt = Hint("Rightswipetxt", "Swipe right to change lane");
+		help.Rightstunttxt = Hint("Rightstunttxt", "Swipe right in the air for a stunt");
+		help.Leftstunttxt = Hint("Leftstunttxt", "Swipe left in the air for a stunt");
+		help.Drifttxt = Hint("Drifttxt", "Press Drift");
+		help.Boostertxt = Hint("Boostertxt", "Collect boosters");
+		help.Useboostertxt = Hint("Useboostertxt", "Swipe up to use a booster");
+		help.Usemagnettxt = Hint("Usemagnettxt", "A magnet pulls coins in");
+		help.Useshieldtxt = Hint("Useshieldtxt", "A shield protects the car");
+		help.Usecardamagetxt = Hint("Usecardamagetxt", "Hit cars to slow them down");
+		help.Useinvisibletxt = Hint("Useinvisibletxt", "Stealth lets you pass through");
+		help.Helplevelitis = Text("Helplevel", GameObject.Find("UI").transform, 0, 3, "Tutorial").gameObject;
+		help.Hideall();
+		var finger = Blank("Finger", help.Leftswipetxt.transform);
+		finger.AddComponent<Fingeranim>().Movepos = -2;
+		var arrow = Blank("Helparrow", null, new Vector3(0, 0, 30));
+		arrow.AddComponent<Helparrow>();
+
+		GameObject Trigger(string name, float z) => Box(name, null, new Vector3(0, 0.5f, z), new Vector3(LaneWidth * 3 + 2, 3, 2), true);
+		Trigger("Leftswipe", 40);
+		Trigger("Rightswipe", 70);
+		Trigger("Stuntswipe1", 100);
+		Trigger("Stuntswipe2", 115);
+		Trigger("Driftswipe", 205);
+		Trigger("Acquirebooster", 225);
+		Box("Booster", null, new Vector3(0, 0.5f, 232), new Vector3(14, 3, 1), true, "Booster");
+		Trigger("Usebooster", 245);
+		Trigger("Acquiremagnet", 262);
+		Box("Magnet", null, new Vector3(0, 0.5f, 268), new Vector3(14, 3, 1), true, "Magnet");
+		Trigger("Acquireshield", 280);
+		Box("Shield", null, new Vector3(0, 0.5f, 285), new Vector3(14, 3, 1), true, "Shield");
+		Trigger("Acquireinvisible", 310);
+		Box("Invisible", null, new Vector3(0, 0.5f, 315), new Vector3(14, 3, 1), true, "Invisible");
+		// The car-hit step rides on the heavy traffic car of every straight.
+		var lorry = GameObject.Find("Loopmanager").GetComponent<Loopmanager>().BeachStraight[0].transform.Find("Traffic/Lorry");
+		Box("Carhithelp", lorry, new Vector3(0, 0, -8), new Vector3(LaneWidth * 3 + 2, 3, 2), true);
+	}
+}
