@@ -93,6 +93,7 @@ public static class Build
 	public static GameObject PowerBar(string name, Transform parent, float y)
 	{
 		var g = Obj(name, parent, new Vector3(-8, y, 0));
+		Text(name + "label", g.transform, -1, 0, name);
 		Blank("Bar", g.transform);
 		return g;
 	}

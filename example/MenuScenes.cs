@@ -30,6 +30,7 @@ public static partial class Scenes
 		var ui = Obj("MenuUI").transform;
 		var menu = Obj("Menu").AddComponent<Premenu>();
 		menu.Settingpage = Obj("Settingpage", ui, new Vector3(0, 0, -1));
+		Text("Settingstitle", menu.Settingpage.transform, 0, 2, "Settings");
 		Button("HomeBtn_setting", menu.Settingpage.transform, 6, 3);
 		var quit = Obj("Quit").AddComponent<QuitPage>();
 		quit.Page = Obj("Quitpage", ui, new Vector3(0, 0, -1));

@@ -1,7 +1,8 @@
 // The start: a console host that does the engine's part. It registers the scene builders, loads the
 // scene named on the command line (menu when none is), runs frames, and plays the commands typed on
 // standard input, one a line: click NAME, swipe left|right|up|down, key NAME, wait SECONDS. After each
-// it prints the scene's name and every active TextMesh as "name: text".
+// it prints the scene's name and every active TextMesh with a text as "name: text",
+// marked when no camera sees it.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -61,7 +62,8 @@ public static class Program
 		{
 			Vector3 point = cam.WorldToScreenPoint(target.transform.position);
 			if (point.z <= 0 || point.x < 0 || point.y < 0 || point.x > Camera.Width || point.y > Camera.Height) continue;
-			if (collider && !(Physics.Raycast(cam.ScreenPointToRay(point), out RaycastHit hit, cam.farClipPlane) && hit.collider == collider)) continue;
+			if ((cam.cullingMask & (1 << target.layer)) == 0) continue;
+			if (collider && !(Physics.Raycast(cam.ScreenPointToRay(point), out RaycastHit hit, cam.farClipPlane, cam.cullingMask & ~4) && hit.collider == collider)) continue;
 			Input.Press(point);
 			Engine.Frame();
 			Input.Release();
@@ -75,7 +77,8 @@ public static class Program
 	{
 		var move = way == "left" ? new Vector3(-200, 0, 0) : way == "right" ? new Vector3(200, 0, 0) : way == "up" ? new Vector3(0, 200, 0) : way == "down" ? new Vector3(0, -200, 0) : Vector3.zero;
 		if (move == Vector3.zero) return "Swipe left, right, up or down";
-		var start = new Vector3(Camera.Width / 2, Camera.Height / 2, 0);
+		// Pressed left of the middle, where no button of the race screen is.
+		var start = new Vector3(Camera.Width * 0.3f, Camera.Height * 0.6f, 0);
 		Input.Press(start);
 		Engine.Frame();
 		for (int i = 1; i <= 3; i++) { Input.mousePosition = start + move * (i / 3f); Engine.Frame(); }
@@ -88,6 +91,9 @@ public static class Program
 	{
 		Console.WriteLine("[" + Application.loadedLevelName + "]");
 		foreach (var text in UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => t.text.Length > 0))
-			Console.WriteLine("  " + text.name + ": " + text.text);
+			Console.WriteLine("  " + text.name + ": " + text.text + (OnScreen(text.gameObject) ? "" : "   (off screen)"));
 	}
+
+	static bool OnScreen(GameObject g) => Camera.allCameras.Where(c => (c.cullingMask & (1 << g.layer)) != 0)
+		.Select(c => c.WorldToScreenPoint(g.transform.position)).Any(p => p.z > 0 && p.x >= 0 && p.y >= 0 && p.x <= Camera.Width && p.y <= Camera.Height);
 }

@@ -127,6 +127,7 @@ public static partial class Scenes
 	static void PlayerCamera()
 	{
 		var cam = Camera("Playercam", new Vector3(0, 8, StartZ - 14));
+		cam.cullingMask = ~(1 << UILayer);
 		var follow = cam.gameObject.AddComponent<Playercam>();
 		follow.Height = 6;
 		follow.Distance = 12;
@@ -167,7 +168,7 @@ public static partial class Scenes
 	static void RaceScreen()
 	{
 		var origin = new Vector3(1000, 0, 0);
-		Camera("UIcam", origin + new Vector3(0, 0, -10), false);
+		Camera("UIcam", origin + new Vector3(0, 0, -10), false).cullingMask = 1 << UILayer;
 		var ui = Obj("UI", null, origin).AddComponent<UIcontrol>();
 		Sound(ui.gameObject);
 		ui.Levelfailsound = Clip("Levelfail");
@@ -185,15 +186,17 @@ public static partial class Scenes
 		ui.Starimg = Blank("Star", t);
 		ui.Starparticle = Blank("Starparticle", t);
 		ui.Blackimg = Blank("Black", t);
-		ui.Boostereffect = Blank("Boostereffect", t);
+		ui.Boostereffect = Text("Boostereffect", t, 0, -2, "BOOST").gameObject;
 		ui.Driftbtn = Button("Drift", t, 0, -3);
-		ui.Leftside = Blank("Leftarrow", t, new Vector3(-3, 0, 0));
-		ui.Rightside = Blank("Rightarrow", t, new Vector3(3, 0, 0));
+		ui.Leftside = Text("Leftarrow", t, -3, 0, "<< turn left").gameObject;
+		ui.Rightside = Text("Rightarrow", t, 3, 0, "turn right >>").gameObject;
+		Text("Drifttext", ui.Driftbtn.transform, 0, 0, "Drift");
 		ui.Magnetpowerbar = PowerBar("Magnetbar", t, 2);
 		ui.Shieldpowerbar = PowerBar("Shieldbar", t, 1);
 		ui.Invisiblepowerbar = PowerBar("Invisiblebar", t, 0);
 		ui.Doublepowerbar = PowerBar("Doublebar", t, -1);
 		ui.Pausepage = Obj("Pausepage", t, new Vector3(0, 0, -1));
+		Text("Pausetitle", ui.Pausepage.transform, 0, 3, "Paused");
 		Button("Pauseclose", ui.Pausepage.transform, 6, 3);
 		Button("Resume", ui.Pausepage.transform, 0, 1);
 		Button("Restart", ui.Pausepage.transform, 0, -1);
@@ -217,7 +220,16 @@ public static partial class Scenes
 		Button("Home", busted.transform, 0, -3).transform.localPosition = new Vector3(0, -3, -3);
 
 		StoreScreen(t);
+		OnUILayer(t);
 	}
+
+	/// <summary>The race screen is seen and clicked through its own camera only.</summary>
+	static void OnUILayer(Transform ui)
+	{
+		foreach (var part in ui.GetComponentsInChildren<Transform>(true)) part.gameObject.layer = UILayer;
+	}
+
+	public const int UILayer = 5;
 
 	static void Missions()
 	{

@@ -130,8 +130,8 @@ public static partial class Scenes
 	{
 		var p = NewPiece(name, yaw, Vector3.zero, new Vector3(0, 0, 100), new Vector3(100 * side, 0, 100), new Vector3(100 * side, 0, 200));
 		string first = side < 0 ? "Lefttrigger" : "Righttrigger", second = side < 0 ? "Righttrigger" : "Lefttrigger";
-		p.Across(first, 96, first, 8);
-		p.Across(second, 196, second, 8);
+		p.Across(first, 80, first, 40);
+		p.Across(second, 180, second, 40);
 		return p.Root;
 	}
 

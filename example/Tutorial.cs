@@ -24,6 +24,7 @@ public static partial class Scenes
 		help.Useinvisibletxt = Hint("Useinvisibletxt", "Stealth lets you pass through");
 		help.Helplevelitis = Text("Helplevel", GameObject.Find("UI").transform, 0, 3, "Tutorial").gameObject;
 		help.Hideall();
+		OnUILayer(GameObject.Find("UI").transform);
 		var finger = Blank("Finger", help.Leftswipetxt.transform);
 		finger.AddComponent<Fingeranim>().Movepos = -2;
 		var arrow = Blank("Helparrow", null, new Vector3(0, 0, 30));

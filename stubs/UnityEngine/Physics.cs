@@ -204,7 +204,8 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = ~4) =>
 			Cast(ray, out hit, maxDistance, layerMask);
 
-		/// <summary>The nearest box that the ray enters within the distance; boxes that hold the origin are not hit.</summary>
+		/// <summary>The nearest box that the ray enters within the distance; boxes that hold the origin,
+		/// and boxes scaled to nothing, are not hit.</summary>
 		static bool Cast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
 		{
 			hit = default; float best = maxDistance; bool found = false;
@@ -212,6 +213,7 @@ namespace UnityEngine
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				Box(c, out var center, out var half, out var rot);
+				if (half.x < 1e-5f || half.y < 1e-5f || half.z < 1e-5f) continue;
 				var inv = Quaternion.Inverse(rot);
 				Vector3 o = inv * (ray.origin - center), d = inv * ray.direction;
 				float tmin = 0, tmax = float.PositiveInfinity; bool inside = true;
@@ -235,7 +237,7 @@ namespace UnityEngine
 		internal static void SendMouseDown()
 		{
 			foreach (var cam in Camera.allCameras)
-				if (Cast(cam.ScreenPointToRay(Input.mousePosition), out var hit, cam.farClipPlane, ~4)) { hit.collider.gameObject.SendMessage("OnMouseDown"); return; }
+				if (Cast(cam.ScreenPointToRay(Input.mousePosition), out var hit, cam.farClipPlane, cam.cullingMask & ~4)) { hit.collider.gameObject.SendMessage("OnMouseDown"); return; }
 		}
 	}
 
@@ -244,6 +246,8 @@ namespace UnityEngine
 	{
 		public const float Width = 800, Height = 480;
 		public float fieldOfView = 60, farClipPlane = 1000;
+		/// <summary>The layers this camera shows, and whose colliders its clicks reach.</summary>
+		public int cullingMask = -1;
 		float Focal => Height / 2 / Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) * Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
 		public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
 		public static Camera main => allCameras.FirstOrDefault(c => c.tag == "MainCamera") ?? allCameras.FirstOrDefault();
