@@ -1,0 +1,240 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game;
+
+public class RaceTests
+{
+	[Fact]
+	public void IntroHandsOverToTheCarOnAnEndlessTrack()
+	{
+		Load("Loopscene1");
+		Assert.True(Player.Isintrosound);
+		Assert.Equal("Intro", Player.GetComponent<AudioSource>().clip.name);
+		Assert.True(Player.Isstop);
+		Wait(9);
+		Assert.False(Player.Isstop);
+		Assert.Equal(Vector3.zero.y, Player.transform.parent == null ? 0 : 1);
+		int distance = int.Parse(Text("Distance"));
+		Assert.True(distance > 100, "distance " + distance);
+		Wait(31);
+		Assert.True(int.Parse(Text("Distance")) > distance + 1000);
+		Assert.True(int.Parse(Text("Coins")) > 10);
+		// The first pieces were moved ahead of the car and used again.
+		var pieces = Loopmanager.Mee.Pathcreated;
+		Assert.True(pieces[0].transform.position.z > 1000);
+		Assert.Equal("Engine", Player.GetComponent<AudioSource>().clip.name);
+		NoErrors();
+	}
+
+	[Fact]
+	public void SwipesAndArrowKeysChangeLanes()
+	{
+		Race();
+		int lane = Player._AIcar.Playerindex;
+		Swipe("left");
+		Assert.Equal(lane - 1, Player._AIcar.Playerindex);
+		Assert.Equal("Lane" + lane, Player._AIcar.Waypointcontainer.name);
+		Swipe("right");
+		Assert.Equal(lane, Player._AIcar.Playerindex);
+		var road = Player._Collsionref.Pathobj.GetComponent<Pathmanager>();
+		int count = road.count;
+		Program.Play("key LeftArrow");
+		Assert.Equal(count + 1, road.count);
+		Assert.True(Player.Istrackchanged);
+	}
+
+	[Fact]
+	public void SwipeAtATurnTurnsTheCarAndTheDistanceGoesOn()
+	{
+		Race();
+		Assert.True(Until(() => Shown("Leftarrow"), 20));
+		float before = Player.Distancetravelled;
+		Swipe("left");
+		Assert.Equal(Playercontrols.Carstate.Left, Player.Direction);
+		Assert.False(Shown("Leftarrow"));
+		Wait(0.5f);
+		Assert.True(Player.Distancetravelled > before + 10);
+		Assert.True(Player.GetComponent<Rigidbody>().velocity.x < -20);
+	}
+
+	[Fact]
+	public void SwipeInTheAirAfterAJumpIsACountedStunt()
+	{
+		Race();
+		Assert.True(Until(() => Player.Stuntnow, 20));
+		int stunts = Missiondata.Obj.Totalstunts;
+		Swipe("right");
+		Assert.Equal(stunts + 1, Missiondata.Obj.Totalstunts);
+		Assert.False(Player.Stuntnow);
+		Assert.True(Player.Stuntover);
+		Wait(0.6f);
+		Assert.False(Player.Stuntover);
+	}
+
+	[Fact]
+	public void JumpIsCountedOnLanding()
+	{
+		Race();
+		Assert.True(Until(() => Player._Collsionref.Inair, 20));
+		int jumps = Missiondata.Obj.Totaljumps;
+		Assert.True(Until(() => !Player._Collsionref.Inair, 5));
+		Assert.Equal(jumps + 1, Missiondata.Obj.Totaljumps);
+	}
+
+	[Fact]
+	public void SwipeUpUsesABoosterForAWhile()
+	{
+		Race();
+		Playercontrols.Boostercount = 2;
+		Swipe("up");
+		Assert.True(Player.Isbooster);
+		Assert.Equal(1, Playercontrols.Boostercount);
+		Assert.Equal("1", Text("Boosters"));
+		Assert.True(Shown("Boostereffect"));
+		Wait(1);
+		Assert.True(Player.Vehicle.speed > 180);
+		Wait(3);
+		Assert.False(Player.Isbooster);
+		Assert.False(Shown("Boostereffect"));
+		Playercontrols.Boostercount = 0;
+		Swipe("up");
+		Assert.False(Player.Isbooster);
+	}
+
+	[Fact]
+	public void CoinsCountAndFlyOff()
+	{
+		Race();
+		int coins = UIcontrol.Mee.Coinscollected;
+		var coin = Find("Coinmarker").transform.parent.GetComponentsInChildren<Disableit>().First(c => c.name == "Coin").gameObject;
+		Touch(coin);
+		Assert.Equal(coins + 1, UIcontrol.Mee.Coinscollected);
+		Assert.False(coin.GetComponent<BoxCollider>().enabled);
+		Wait(1);
+		Assert.True(int.Parse(Text("Coins")) >= coins + 1);
+	}
+
+	[Fact]
+	public void PickupsTurnOnTheirPowersWithBarsAndTimers()
+	{
+		Race();
+		Touch(Find("Magnet"));
+		Assert.True(Player.Magnetobj.activeSelf);
+		Assert.True(Shown("Magnetbar"));
+		Touch(Find("Shield"));
+		Assert.True(Player.Isshield);
+		Assert.True(Player.ShieldEffect.activeSelf);
+		Touch(Find("Invisible"));
+		Assert.True(Player.Isinvisible);
+		Assert.False(Player.Isshield);
+		Assert.Equal("Invisible", Player.Vehicle.Totalcarbodies[0].GetComponent<Renderer>().material.name);
+		Touch(Find("Doublecoins"));
+		Assert.True(Player.Isdouble);
+		int coins = UIcontrol.Mee.Coinscollected;
+		Player.Magnetobj.SetActive(false);
+		Touch(Find("Coin"));
+		Assert.Equal(coins + 2, UIcontrol.Mee.Coinscollected);
+		int boosters = Playercontrols.Boostercount;
+		Touch(Find("Booster"));
+		Assert.Equal(boosters + 1, Playercontrols.Boostercount);
+		Touch(Find("Gun"));
+		Assert.True(Player.Gunobject.activeSelf);
+		Wait(5.5f);
+		Assert.False(Player.Isinvisible);
+		Assert.False(Player.Isdouble);
+		Assert.False(Shown("Magnetbar"));
+		Assert.True(Player.Gunobject.activeSelf);
+		Wait(2);
+		Assert.False(Player.Gunobject.activeSelf);
+	}
+
+	[Fact]
+	public void MagnetCountsTheCoinsItTakesThroughThePool()
+	{
+		Race();
+		Touch(Find("Magnet"));
+		int coins = UIcontrol.Mee.Coinscollected;
+		var coin = Find("Coin");
+		coin.transform.position = Player.transform.position + Player.transform.right * 5;
+		Wait(0.06f);
+		Assert.False(coin.activeSelf);
+		Assert.Equal(coins + 1, UIcontrol.Mee.Coinscollected);
+	}
+
+	[Fact]
+	public void TrafficStartsNearTheCarAndIsKnockedAwayByAHit()
+	{
+		Race();
+		var van = Find("Van").GetComponent<MovingAICar>();
+		Assert.True(Until(() => van.Ismoving, 20));
+		int hits = Missiondata.Obj.Totalcarhits;
+		Touch(van.Lefthit);
+		Assert.False(van.Ismoving);
+		Assert.False(van.Bodyhit.activeSelf);
+		Assert.Equal(hits + 1, Missiondata.Obj.Totalcarhits);
+		var cop = Find("Copcar").GetComponent<MovingAICar>();
+		int cophits = Missiondata.Obj.Totalcophits;
+		Touch(cop.Righthit);
+		Assert.Equal(cophits + 1, Missiondata.Obj.Totalcophits);
+	}
+
+	[Fact]
+	public void EnemyCarStartsByItsStartTriggerAndReactsToAHit()
+	{
+		Race();
+		var truck = Find("Truck").GetComponent<EnemyCar>();
+		Assert.True(Until(() => !truck.Starttriggerobj.activeSelf, 20));
+		Assert.Equal(1, iTween.Count(truck.gameObject));
+		var side = truck.Triggers.First(t => t.name == "Side_Hit");
+		Touch(side);
+		Assert.False(side.activeSelf);
+		Assert.True(truck.BackLight_Left.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void CopsKeepUpWithThePlayer()
+	{
+		Race();
+		Wait(5);
+		foreach (var cop in Object.FindObjectsOfType<AIcopcontrol>())
+			Assert.True(cop.Distanceofplayer < 60, cop.name + " at " + cop.Distanceofplayer);
+	}
+
+	[Fact]
+	public void CrashStopsTheCarShowsDamageSlowsTimeAndOpensRepair()
+	{
+		Race();
+		Touch(Find("Wall"));
+		Assert.True(Player.Iscrashed);
+		Assert.True(Player.Damagedcar.activeSelf);
+		Assert.False(Player.Originalbody.activeSelf);
+		Assert.True(Time.timeScale < 1);
+		Assert.True(Until(() => Text("Repaircost") == "100", 5));
+		Wait(2);
+		Assert.Equal(Vector3.one * 1.5f, Find("Repairpage").transform.localScale);
+		Assert.True(Player.GetComponent<Rigidbody>().velocity.magnitude < 1);
+	}
+
+	[Fact]
+	public void HandBrakeLeavesSkidMarks()
+	{
+		Load("Loopscene1");
+		Wait(10.5f);
+		var marks = Object.FindObjectsOfType<Skidmarks>()[0];
+		Assert.True(marks.AddSkidMark(Vector3.zero, Vector3.up, 1, -1) > 10);
+	}
+
+	[Fact]
+	public void ShieldAndHitEffectsShowWherePlayercollisionsAsks()
+	{
+		Race();
+		Touch(Find("Shield"));
+		Assert.Contains(Object.FindObjectsOfType<WFX_AutoDestructShuriken>(), e => e.name.StartsWith("Collecteffect"));
+		var van = Find("Van").GetComponent<MovingAICar>();
+		Touch(van.Bodyhit);
+		Assert.Contains(Object.FindObjectsOfType<WFX_AutoDestructShuriken>(), e => e.name.StartsWith("Hiteffect"));
+		Wait(2);
+		Assert.DoesNotContain(Object.FindObjectsOfType<WFX_AutoDestructShuriken>(), e => e.name.StartsWith("Hiteffect"));
+	}
+}
