@@ -58,7 +58,7 @@ public static class Program
 		var target = GameObject.Find(name);
 		if (!target) return "No active object " + name;
 		var collider = target.GetComponent<Collider>();
-		foreach (var cam in Camera.allCameras)
+		foreach (var cam in Camera.allCameras.OrderByDescending(c => c.depth))
 		{
 			Vector3 point = cam.WorldToScreenPoint(target.transform.position);
 			if (point.z <= 0 || point.x < 0 || point.y < 0 || point.x > Camera.Width || point.y > Camera.Height) continue;

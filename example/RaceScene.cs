@@ -168,7 +168,9 @@ public static partial class Scenes
 	static void RaceScreen()
 	{
 		var origin = new Vector3(1000, 0, 0);
-		Camera("UIcam", origin + new Vector3(0, 0, -10), false).cullingMask = 1 << UILayer;
+		var uicam = Camera("UIcam", origin + new Vector3(0, 0, -10), false);
+		uicam.cullingMask = 1 << UILayer;
+		uicam.depth = 1;
 		var ui = Obj("UI", null, origin).AddComponent<UIcontrol>();
 		Sound(ui.gameObject);
 		ui.Levelfailsound = Clip("Levelfail");

@@ -23,7 +23,7 @@ public static partial class Scenes
 		help.Usecardamagetxt = Hint("Usecardamagetxt", "Hit cars to slow them down");
 		help.Useinvisibletxt = Hint("Useinvisibletxt", "Stealth lets you pass through");
 		help.Helplevelitis = Text("Helplevel", GameObject.Find("UI").transform, 0, 3, "Tutorial").gameObject;
-		Button("NextBtn", sets.transform, 5, -2);
+		Button("NextBtn", help.Usecardamagetxt.transform, 5, -2);
 		help.Hideall();
 		OnUILayer(GameObject.Find("UI").transform);
 		var finger = Blank("Finger", help.Leftswipetxt.transform);

@@ -31,6 +31,7 @@ public class RaceTests
 	public void SwipesAndArrowKeysChangeLanes()
 	{
 		Race();
+		Assert.True(Until(() => !Player._Collsionref.Turnobj && !Player.Stuntnow, 10));
 		int lane = Player._AIcar.Playerindex;
 		Swipe("left");
 		Assert.Equal(lane - 1, Player._AIcar.Playerindex);

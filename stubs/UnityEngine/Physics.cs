@@ -64,8 +64,8 @@ namespace UnityEngine
 		internal override Vector3 Size => Vector3.one * radius * 2;
 	}
 
-	/// <summary>No box: while enabled with a radius over 0 its body keeps grip and yaws with the
-	/// steer angle of the front wheels.</summary>
+	/// <summary>No box: while enabled with a radius over 0 its body stands on its wheels (no
+	/// vertical motion), keeps grip and yaws with the steer angle of the front wheels.</summary>
 	public class WheelCollider : Collider
 	{
 		public float steerAngle, radius = 0.5f, mass = 20, motorTorque, brakeTorque;
@@ -118,10 +118,10 @@ namespace UnityEngine
 			Transform t = rb.transform;
 			var front = wheels.Where(w => t.InverseTransformPoint(w.transform.position).z >= 0).ToArray();
 			float steer = front.Length > 0 ? front.Average(w => w.steerAngle) : 0;
-			float forwardSpeed = Vector3.Dot(rb.velocity, t.forward), up = Vector3.Dot(rb.velocity, t.up), side = Vector3.Dot(rb.velocity, t.right);
+			float forwardSpeed = Vector3.Dot(rb.velocity, t.forward), side = Vector3.Dot(rb.velocity, t.right);
 			float yaw = steer * YawPerSteerDegree * Mathf.Clamp(forwardSpeed / 5f, -1, 1) * dt;
 			t.rotation = Quaternion.AngleAxis(yaw, t.up) * t.rotation;
-			rb.velocity = t.forward * forwardSpeed + t.up * up + t.right * side * SideGrip;
+			rb.velocity = t.forward * forwardSpeed + t.right * side * SideGrip;
 		}
 
 		static bool Box(Collider c, out Vector3 center, out Vector3 half, out Quaternion rot)
@@ -232,11 +232,11 @@ namespace UnityEngine
 			return found;
 		}
 
-		/// <summary>A mouse press sends OnMouseDown to the collider under the pointer, through any
-		/// active camera.</summary>
+		/// <summary>A mouse press sends OnMouseDown to the collider under the pointer, through the
+		/// active cameras from the highest depth down.</summary>
 		internal static void SendMouseDown()
 		{
-			foreach (var cam in Camera.allCameras)
+			foreach (var cam in Camera.allCameras.OrderByDescending(c => c.depth))
 				if (Cast(cam.ScreenPointToRay(Input.mousePosition), out var hit, cam.farClipPlane, cam.cullingMask & ~4)) { hit.collider.gameObject.SendMessage("OnMouseDown"); return; }
 		}
 	}
@@ -248,6 +248,8 @@ namespace UnityEngine
 		public float fieldOfView = 60, farClipPlane = 1000;
 		/// <summary>The layers this camera shows, and whose colliders its clicks reach.</summary>
 		public int cullingMask = -1;
+		/// <summary>Clicks go through the camera of the highest depth first.</summary>
+		public float depth;
 		float Focal => Height / 2 / Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) * Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
 		public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
 		public static Camera main => allCameras.FirstOrDefault(c => c.tag == "MainCamera") ?? allCameras.FirstOrDefault();
