@@ -241,12 +241,12 @@ public static partial class Scenes
 		missions.Missiontimevalues = new[] { 30, 40, 40, 40, 40, 40, 40, 40, 40, 40, 40 };
 	}
 
-	/// <summary>Two cops waiting at the roadside ahead of the start; they chase once passed.</summary>
+	/// <summary>Two cops far behind the start; they catch up as the intro ends and keep up.</summary>
 	static void Cops()
 	{
 		for (int i = 0; i < 2; i++)
 		{
-			var cop = Car("Cop" + (i + 1), null, new Vector3(i == 0 ? -9 : 9, 0.5f, 20), "Untagged");
+			var cop = Car("Cop" + (i + 1), null, new Vector3(i == 0 ? -4 : 4, 0.5f, StartZ - 600), "Untagged");
 			var control = cop.AddComponent<AIcopcontrol>();
 			Wheels(cop, out control.FrontLeftWheel, out control.FrontRightWheel, out control.RearLeftWheel, out control.RearRightWheel);
 			control.Lefthit = Box("Cop_Lefthit", cop.transform, new Vector3(-1.2f, 0, 0), new Vector3(0.4f, 1, 3), true);
@@ -255,6 +255,7 @@ public static partial class Scenes
 			control.Bodyhit.AddComponent<AIcarcollisions>();
 			control.Iscop = true;
 			control.Ismoving = true;
+			control.Speedofvehicle = 20;
 			control.Secondarytarget = Obj("Copsecondarytarget", null, new Vector3(0, 0.5f, 200));
 			var lights = Obj("Coplights", cop.transform, new Vector3(0, 1, 0)).AddComponent<coplight>();
 			lights.L1 = Blank("L1", lights.transform);

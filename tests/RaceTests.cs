@@ -108,7 +108,7 @@ public class RaceTests
 	{
 		Race();
 		int coins = UIcontrol.Mee.Coinscollected;
-		var coin = Find("Coinmarker").transform.parent.GetComponentsInChildren<Disableit>().First(c => c.name == "Coin").gameObject;
+		var coin = Fresh("Coin");
 		Touch(coin);
 		Assert.Equal(coins + 1, UIcontrol.Mee.Coinscollected);
 		Assert.False(coin.GetComponent<BoxCollider>().enabled);
@@ -134,7 +134,7 @@ public class RaceTests
 		Assert.True(Player.Isdouble);
 		int coins = UIcontrol.Mee.Coinscollected;
 		Player.Magnetobj.SetActive(false);
-		Touch(Find("Coin"));
+		Touch(Fresh("Coin"));
 		Assert.Equal(coins + 2, UIcontrol.Mee.Coinscollected);
 		int boosters = Playercontrols.Boostercount;
 		Touch(Find("Booster"));
@@ -156,7 +156,7 @@ public class RaceTests
 		Race();
 		Touch(Find("Magnet"));
 		int coins = UIcontrol.Mee.Coinscollected;
-		var coin = Find("Coin");
+		var coin = Fresh("Coin");
 		coin.transform.position = Player.transform.position + Player.transform.right * 5;
 		Wait(0.06f);
 		Assert.False(coin.activeSelf);
@@ -196,8 +196,8 @@ public class RaceTests
 	[Fact]
 	public void CopsKeepUpWithThePlayer()
 	{
-		Race();
-		Wait(5);
+		Load("Loopscene1");
+		Wait(14);
 		foreach (var cop in Object.FindObjectsOfType<AIcopcontrol>())
 			Assert.True(cop.Distanceofplayer < 60, cop.name + " at " + cop.Distanceofplayer);
 	}

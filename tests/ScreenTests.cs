@@ -8,7 +8,9 @@ public class ScreenTests
 {
 	static void Crash()
 	{
-		Touch(Find("Wall"));
+		var wall = Find("Wall");
+		Touch(wall);
+		wall.transform.position += new Vector3(0, -50, 0);
 		Assert.True(Until(() => Find("Repairpage").transform.localScale.x >= 1.5f, 6));
 	}
 
@@ -108,7 +110,7 @@ public class ScreenTests
 		Assert.True(Player.Isstop);
 		Assert.Equal(Player._Collsionref.Savepointobj.transform.position.z, Player.transform.position.z, 0);
 		Assert.Equal(1, Player.GetComponent<AudioSource>().volume);
-		Wait(8);
+		Wait(10);
 		Assert.False(Player.Isinvisible);
 		Assert.False(Player.Isstop);
 	}

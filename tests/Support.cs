@@ -1,6 +1,7 @@
 // Helpers for the tests: each loads a scene through the host's builders on a fresh PlayerPrefs file
 // and plays it with the host's own click and swipe, as the start does.
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -58,11 +59,16 @@ public static class Game
 
 	public static Playercontrols Player => Playercontrols.Mee;
 
-	/// <summary>The race past its intro: the car is driving and swipes are read.</summary>
+	/// <summary>An active object of that name whose collider is on, so the car can still take it.</summary>
+	public static GameObject Fresh(string name) => Object.FindObjectsOfType<BoxCollider>().First(c => c.name == name && c.enabled).gameObject;
+
+	/// <summary>The race past its intro: the car is driving, swipes are read, and it is past the
+	/// lane triggers at the start of a piece.</summary>
 	public static void Race(string scene = "Loopscene1")
 	{
 		Load(scene);
 		Assert.True(Until(() => Player.Isswipe, 20));
+		Wait(1);
 	}
 
 	/// <summary>Moves the object onto the player's body, so the next fixed step finds the contact.</summary>
