@@ -17,6 +17,7 @@ public class RaceTests
 		Assert.Equal(Vector3.zero.y, Player.transform.parent == null ? 0 : 1);
 		int distance = int.Parse(Text("Distance"));
 		Assert.True(distance > 100, "distance " + distance);
+		Assert.InRange(Player.transform.position.z - Playercam.Mee.transform.position.z, 1, 40);
 		Wait(31);
 		Assert.True(int.Parse(Text("Distance")) > distance + 1000);
 		Assert.True(int.Parse(Text("Coins")) > 10);
@@ -190,6 +191,7 @@ public class RaceTests
 		var side = truck.Triggers.First(t => t.name == "Side_Hit");
 		Touch(side);
 		Assert.False(side.activeSelf);
+		Assert.Equal(1, iTween.Count(truck.gameObject));
 		Assert.True(truck.BackLight_Left.gameObject.activeSelf);
 	}
 
