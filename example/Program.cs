@@ -1,8 +1,8 @@
 // The start: a console host that does the engine's part. It registers the scene builders, loads the
 // scene named on the command line (menu when none is), runs frames, and plays the commands typed on
-// standard input, one a line: click NAME, swipe left|right|up|down, key NAME, wait SECONDS. After each
-// it prints the scene's name and every active TextMesh with a text as "name: text",
-// marked when no camera sees it.
+// standard input, one a line: click NAME, swipe left|right|up|down, key NAME, wait SECONDS (a long wait
+// shows the screen every 5 seconds on the way). After each it prints the scene's name and every
+// active TextMesh with a text as "name: text", marked when no camera sees it.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -46,6 +46,8 @@ public static class Program
 				return null;
 			case "wait":
 				if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds)) return "Not seconds: " + arg;
+				// A long wait shows the screen every 5 seconds on the way.
+				for (; seconds > 5 && !Application.quitRequested; seconds -= 5) { Engine.Run(5); Show(); }
 				Engine.Run(seconds);
 				return null;
 			default: return "Commands: click NAME, swipe left|right|up|down, key NAME, wait SECONDS";

@@ -108,8 +108,9 @@ public static partial class Scenes
 		var marker = p.Place(Blank("Coinmarker", null), 60, 3).AddComponent<CoinInstance>();
 		marker.Coinprefab = Coin("Coinprefab", null, new Vector3(0, -200, 0));
 		// A drift point, a jump with the ground after it, an obstacle and a rolling barrel.
-		var drift = p.Across("Driftpoint", 200, "Forwardtrigger", 20).AddComponent<Driftvalue>();
-		drift.Timetofinish = 1;
+		// Long enough that a drift started in it ends before the car leaves it.
+		var drift = p.Across("Driftpoint", 200, "Forwardtrigger", 80).AddComponent<Driftvalue>();
+		drift.Timetofinish = 0.5f;
 		drift.Rotationvalue = 30;
 		p.Across("Jump", 300, "Jump", 4);
 		p.Across("Ground", 330, "Ground", 20);

@@ -36,16 +36,16 @@ public static partial class Scenes
 		Trigger("Rightswipe", 70);
 		Trigger("Stuntswipe1", 100);
 		Trigger("Stuntswipe2", 115);
-		Trigger("Driftswipe", 205);
-		Trigger("Acquirebooster", 225);
-		Box("Booster", null, new Vector3(0, 0.5f, 232), new Vector3(14, 3, 1), true, "Booster");
-		Trigger("Usebooster", 245);
-		Trigger("Acquiremagnet", 262);
-		Box("Magnet", null, new Vector3(0, 0.5f, 268), new Vector3(14, 3, 1), true, "Magnet");
-		Trigger("Acquireshield", 280);
-		Box("Shield", null, new Vector3(0, 0.5f, 285), new Vector3(14, 3, 1), true, "Shield");
-		Trigger("Acquireinvisible", 310);
-		Box("Invisible", null, new Vector3(0, 0.5f, 315), new Vector3(14, 3, 1), true, "Invisible");
+		Trigger("Driftswipe", 180);
+		Trigger("Acquirebooster", 250);
+		Box("Booster", null, new Vector3(0, 0.5f, 256), new Vector3(14, 3, 1), true, "Booster");
+		Trigger("Usebooster", 270);
+		Trigger("Acquiremagnet", 282);
+		Box("Magnet", null, new Vector3(0, 0.5f, 287), new Vector3(14, 3, 1), true, "Magnet");
+		Trigger("Acquireshield", 297);
+		Box("Shield", null, new Vector3(0, 0.5f, 302), new Vector3(14, 3, 1), true, "Shield");
+		Trigger("Acquireinvisible", 314);
+		Box("Invisible", null, new Vector3(0, 0.5f, 319), new Vector3(14, 3, 1), true, "Invisible");
 		// The car-hit step rides on the heavy traffic car of every straight.
 		var lorry = GameObject.Find("Loopmanager").GetComponent<Loopmanager>().BeachStraight[0].transform.Find("Traffic/Lorry");
 		Box("Carhithelp", lorry, new Vector3(0, 0, -8), new Vector3(LaneWidth * 3 + 2, 3, 2), true);
