@@ -56,6 +56,22 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void LeaderboardAndAchievementsShowThroughTheGamesServices()
+	{
+		var log = new System.IO.StringWriter();
+		Debug.Output = log;
+		try
+		{
+			Load("menu");
+			Click("LB");
+			Click("Ach");
+			Assert.Contains("showLeaderboard " + GSConfig.LeaderBoardID, log.ToString());
+			Assert.Contains("showAchievements", log.ToString());
+		}
+		finally { Debug.Output = System.IO.TextWriter.Null; }
+	}
+
+	[Fact]
 	public void ShareSignsInToFacebookAndPostsTheFeed()
 	{
 		var log = new System.IO.StringWriter();

@@ -124,6 +124,7 @@ public class RaceTests
 		Touch(Find("Magnet"));
 		Assert.True(Player.Magnetobj.activeSelf);
 		Assert.True(Shown("Magnetbar"));
+		var bar = Find("Magnetbar").transform.Find("Bar");
 		Touch(Find("Shield"));
 		Assert.True(Player.Isshield);
 		Assert.True(Player.ShieldEffect.activeSelf);
@@ -142,6 +143,7 @@ public class RaceTests
 		Assert.Equal(boosters + 1, Playercontrols.Boostercount);
 		Touch(Find("Gun"));
 		Assert.True(Player.Gunobject.activeSelf);
+		Assert.InRange(bar.localScale.x, 0.1f, 0.95f);
 		Wait(5.5f);
 		Assert.False(Player.Isinvisible);
 		Assert.False(Player.Isdouble);
@@ -217,6 +219,16 @@ public class RaceTests
 		Wait(2);
 		Assert.Equal(Vector3.one * 1.5f, Find("Repairpage").transform.localScale);
 		Assert.True(Player.GetComponent<Rigidbody>().velocity.magnitude < 1);
+	}
+
+	[Fact]
+	public void HittingAHeavyVehicleCrashesTheCar()
+	{
+		Race();
+		var lorry = Find("Lorry").GetComponent<AIenemycarcontrol>();
+		Touch(lorry.Bodyhit);
+		Assert.True(Player.Iscrashed);
+		Assert.Null(lorry.GetComponent<Rigidbody>());
 	}
 
 	[Fact]

@@ -145,6 +145,8 @@ public class ScreenTests
 	public void BustedPageCountsUpBanksTheCoinsAndKeepsTheBestDistance()
 	{
 		Race();
+		var log = new System.IO.StringWriter();
+		Debug.Output = log;
 		Crash();
 		int collected = UIcontrol.Mee.Coinscollected;
 		int distance = int.Parse(Text("Distance"));
@@ -155,6 +157,8 @@ public class ScreenTests
 		Assert.Equal(10 + collected, Coins);
 		Assert.Equal(Text("Distancebonus"), PlayerPrefs.GetInt(StoreManager.MAXDISTANCE).ToString());
 		Assert.False(Shown("Distance"));
+		Assert.Contains("[Ads] runActions page " + gameConfigs.LEVELFAIL_page, log.ToString());
+		Debug.Output = System.IO.TextWriter.Null;
 		Click("Home");
 		Assert.Equal("Upgradecar", Application.loadedLevelName);
 	}
