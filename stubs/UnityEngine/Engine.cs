@@ -27,7 +27,6 @@ namespace UnityEngine
 		class Invocation { public MonoBehaviour owner; public string method; public float due, repeat; }
 
 		internal static IEnumerable<GameObject> Objects => objects.Where(g => !g.destroyed);
-		public static IEnumerable<GameObject> AllObjects => Objects;
 
 		public static void RegisterScene(string name, Action builder) => scenes[name] = builder;
 		public static bool HasScene(string name) => scenes.ContainsKey(name);
@@ -136,7 +135,6 @@ namespace UnityEngine
 		internal static void AddInvoke(MonoBehaviour mb, string m, float time, float repeat) =>
 			invokes.Add(new Invocation { owner = mb, method = m, due = Time.time + time, repeat = repeat });
 		internal static void CancelInvoke(MonoBehaviour mb, string m) => invokes.RemoveAll(i => i.owner == (object)mb && (m == null || i.method == m));
-		internal static bool IsInvoking(MonoBehaviour mb, string m) => invokes.Any(i => i.owner == (object)mb && i.method == m);
 
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string name)
 		{
@@ -330,11 +328,10 @@ namespace UnityEngine
 	{
 		public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup;
 		public static float timeScale = 1;
-		public static float fixedDeltaTime => Engine.FixedStep;
 		public static int frameCount;
 	}
 
-	public enum KeyCode { None, C, R, Escape, LeftArrow, RightArrow, UpArrow, DownArrow, Space, Return }
+	public enum KeyCode { None, C, R, Escape, LeftArrow, RightArrow }
 
 	/// <summary>Set by the host: a press, moves and a release of the mouse, and key presses.
 	/// Down and up last one frame.</summary>

@@ -45,7 +45,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, dopplerLevel = 1, minDistance = 1, maxDistance = 500;
-		public bool loop, mute;
+		public bool loop;
 		[NonSerialized] float playedAt = float.NegativeInfinity;
 		public void Play() => playedAt = Time.realtimeSinceStartup;
 		public void Stop() => playedAt = float.NegativeInfinity;

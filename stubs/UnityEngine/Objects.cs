@@ -28,7 +28,6 @@ namespace UnityEngine
 
 		/// <summary>Takes effect at the end of the frame.</summary>
 		public static void Destroy(Object o) => Engine.Destroy(o);
-		public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, position, rotation);
 		public static T[] FindObjectsOfType<T>() where T : Object =>
 			Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
@@ -138,7 +137,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
 		public void CancelInvoke() => Engine.CancelInvoke(this, null);
 		public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-		public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
 		public Coroutine StartCoroutine(string methodName) =>
@@ -169,8 +167,6 @@ namespace UnityEngine
 		internal int stepFrame;
 	}
 
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		[NonSerialized] Transform parentTransform;
@@ -193,10 +189,8 @@ namespace UnityEngine
 				if (was != gameObject.activeInHierarchy) Engine.ActivationChanged(gameObject, !was);
 			}
 		}
-		public void SetParent(Transform p) => parent = p;
 		public Transform root => parentTransform is null ? this : parentTransform.root;
 		public int childCount => Children.Count;
-		public Transform GetChild(int i) => Children[i];
 		public IEnumerator GetEnumerator() => Children.ToList().GetEnumerator();
 
 		/// <summary>Direct child by name, or a path such as "a/b".</summary>

@@ -8,22 +8,14 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity, centerOfMass;
-		public float mass = 1, drag, angularDrag = 0.05f;
-		public bool isKinematic, useGravity = true;
+		public float mass = 1, drag;
+		public bool isKinematic;
 		[NonSerialized] internal Vector3 force;
 
-		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-		{
-			if (mode == ForceMode.Force) force += f;
-			else if (mode == ForceMode.Impulse) velocity += f / mass;
-			else if (mode == ForceMode.VelocityChange) velocity += f;
-			else force += f * mass;
-		}
+		public void AddForce(Vector3 f) => force += f;
 
 		/// <summary>A push away from the centre, fading to nothing at the radius.</summary>
 		public void AddExplosionForce(float explosionForce, Vector3 center, float radius)
@@ -56,19 +48,11 @@ namespace UnityEngine
 
 	public class MeshCollider : Collider { }
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		internal override Vector3 Center => center;
-		internal override Vector3 Size => Vector3.one * radius * 2;
-	}
-
 	/// <summary>No box: while enabled with a radius over 0 its body stands on its wheels (no
 	/// vertical motion), keeps grip and yaws with the steer angle of the front wheels.</summary>
 	public class WheelCollider : Collider
 	{
-		public float steerAngle, radius = 0.5f, mass = 20, motorTorque, brakeTorque;
+		public float steerAngle, radius = 0.5f, mass = 20;
 	}
 
 	public class Collision
@@ -93,7 +77,7 @@ namespace UnityEngine
 			var key = (Math.Min(a, b), Math.Max(a, b));
 			if (ignore) ignored.Add(key); else ignored.Remove(key);
 		}
-		public static bool GetIgnoreLayerCollision(int a, int b) => ignored.Contains((Math.Min(a, b), Math.Max(a, b)));
+		static bool Ignored(int a, int b) => ignored.Contains((Math.Min(a, b), Math.Max(a, b)));
 
 		internal static void Step(float dt)
 		{
@@ -164,7 +148,7 @@ namespace UnityEngine
 				{
 					if (a == b) continue;
 					var bb = boxes[b];
-					if (bb.rb == ba.rb || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
+					if (bb.rb == ba.rb || Ignored(a.gameObject.layer, b.gameObject.layer)) continue;
 					if (ba.max.x < bb.min.x || bb.max.x < ba.min.x || ba.max.y < bb.min.y || bb.max.y < ba.min.y || ba.max.z < bb.min.z || bb.max.z < ba.min.z) continue;
 					var key = a.id < b.id ? (a.id, b.id) : (b.id, a.id);
 					now[key] = a.id < b.id ? (a, b) : (b, a);
@@ -200,7 +184,6 @@ namespace UnityEngine
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = ~4) =>
 			Cast(new Ray(origin, direction), out hit, maxDistance, layerMask);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity) => Raycast(origin, direction, out _, maxDistance);
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = ~4) =>
 			Cast(ray, out hit, maxDistance, layerMask);
 
