@@ -58,32 +58,19 @@ public class MenuTests
 	[Fact]
 	public void LeaderboardAndAchievementsShowThroughTheGamesServices()
 	{
-		var log = new System.IO.StringWriter();
-		Debug.Output = log;
-		try
-		{
-			Load("menu");
-			Click("LB");
-			Click("Ach");
-			Assert.Contains("showLeaderboard " + GSConfig.LeaderBoardID, log.ToString());
-			Assert.Contains("showAchievements", log.ToString());
-		}
-		finally { Debug.Output = System.IO.TextWriter.Null; }
+		Load("menu");
+		string log = Logged(() => { Click("LB"); Click("Ach"); });
+		Assert.Contains("showLeaderboard " + GSConfig.LeaderBoardID, log);
+		Assert.Contains("showAchievements", log);
 	}
 
 	[Fact]
 	public void ShareSignsInToFacebookAndPostsTheFeed()
 	{
-		var log = new System.IO.StringWriter();
-		Debug.Output = log;
-		try
-		{
-			Load("menu");
-			Click("FShare");
-			Assert.True(FB.IsLoggedIn);
-			Assert.Contains("FBSHAREDone", log.ToString());
-			Assert.Equal("Click", Find("ButtonSounds").GetComponent<AudioSource>().clip.name);
-		}
-		finally { Debug.Output = System.IO.TextWriter.Null; }
+		Load("menu");
+		string log = Logged(() => Click("FShare"));
+		Assert.True(FB.IsLoggedIn);
+		Assert.Contains("FBSHAREDone", log);
+		Assert.Equal("Click", Find("ButtonSounds").GetComponent<AudioSource>().clip.name);
 	}
 }

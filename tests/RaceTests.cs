@@ -14,7 +14,7 @@ public class RaceTests
 		Assert.True(Player.Isstop);
 		Wait(9);
 		Assert.False(Player.Isstop);
-		Assert.Equal(Vector3.zero.y, Player.transform.parent == null ? 0 : 1);
+		Assert.Null(Player.transform.parent);
 		int distance = int.Parse(Text("Distance"));
 		Assert.True(distance > 100, "distance " + distance);
 		Assert.InRange(Player.transform.position.z - Playercam.Mee.transform.position.z, 1, 40);

@@ -145,20 +145,16 @@ public class ScreenTests
 	public void BustedPageCountsUpBanksTheCoinsAndKeepsTheBestDistance()
 	{
 		Race();
-		var log = new System.IO.StringWriter();
-		Debug.Output = log;
 		Crash();
 		int collected = UIcontrol.Mee.Coinscollected;
 		int distance = int.Parse(Text("Distance"));
-		Click("Close_Repair");
-		Wait(4);
+		string log = Logged(() => { Click("Close_Repair"); Wait(4); });
 		Assert.Equal(collected.ToString(), Text("Coinsbonus"));
 		Assert.InRange(int.Parse(Text("Distancebonus")), distance, distance + 5);
 		Assert.Equal(10 + collected, Coins);
 		Assert.Equal(Text("Distancebonus"), PlayerPrefs.GetInt(StoreManager.MAXDISTANCE).ToString());
 		Assert.False(Shown("Distance"));
-		Assert.Contains("[Ads] runActions page " + gameConfigs.LEVELFAIL_page, log.ToString());
-		Debug.Output = System.IO.TextWriter.Null;
+		Assert.Contains("[Ads] runActions page " + gameConfigs.LEVELFAIL_page, log);
 		Click("Home");
 		Assert.Equal("Upgradecar", Application.loadedLevelName);
 	}

@@ -78,5 +78,15 @@ public static class Game
 		Wait(0.06f);
 	}
 
+	/// <summary>What the game and the stand-ins print while the action plays.</summary>
+	public static string Logged(System.Action play)
+	{
+		var log = new StringWriter();
+		Debug.Output = log;
+		try { play(); }
+		finally { Debug.Output = TextWriter.Null; }
+		return log.ToString();
+	}
+
 	public static void NoErrors() => Assert.Empty(Engine.Errors);
 }
