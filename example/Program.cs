@@ -96,6 +96,7 @@ public static class Program
 			Console.WriteLine("  " + text.name + ": " + text.text + (OnScreen(text.gameObject) ? "" : "   (off screen)"));
 	}
 
-	static bool OnScreen(GameObject g) => Camera.allCameras.Where(c => (c.cullingMask & (1 << g.layer)) != 0)
+	/// <summary>Seen by a camera that shows its layer, and not scaled to nothing.</summary>
+	static bool OnScreen(GameObject g) => g.transform.lossyScale.sqrMagnitude > 1e-6f && Camera.allCameras.Where(c => (c.cullingMask & (1 << g.layer)) != 0)
 		.Select(c => c.WorldToScreenPoint(g.transform.position)).Any(p => p.z > 0 && p.x >= 0 && p.y >= 0 && p.x <= Camera.Width && p.y <= Camera.Height);
 }

@@ -202,7 +202,7 @@ namespace UnityEngine
 		}
 		public Transform FindChild(string n) => Find(n);
 
-		internal Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
+		public Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
 		public Vector3 position
 		{
