@@ -1,6 +1,7 @@
 // Stand-in for the Google Play billing plug-in (GoogleIAB, GoogleIABManager's events, GooglePurchase,
 // GoogleSkuInfo). It prints each call and answers unpaid: a purchase fails and the inventory holds
-// nothing bought. Only a test's own call to AnswerPaidForTests makes it answer paid.
+// nothing bought. Only a test's own call to AnswerPaidForTests makes it answer paid. Listeners of
+// scripts destroyed with an unloaded scene are not called.
 using System;
 using System.Collections.Generic;
 using System.Linq;
