@@ -108,14 +108,13 @@ namespace UnityEngine
 			rb.velocity = t.forward * forwardSpeed + t.right * side * SideGrip;
 		}
 
-		static bool Box(Collider c, out Vector3 center, out Vector3 half, out Quaternion rot)
+		static void Box(Collider c, out Vector3 center, out Vector3 half, out Quaternion rot)
 		{
 			Transform t = c.transform;
 			center = t.TransformPoint(c.Center);
 			Vector3 s = t.lossyScale, size = c.Size;
 			half = new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)) * 0.5f;
 			rot = t.rotation;
-			return true;
 		}
 
 		static void Bounds(Collider c, out Vector3 min, out Vector3 max)
