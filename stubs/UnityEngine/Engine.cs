@@ -78,12 +78,21 @@ namespace UnityEngine
 		{
 			if (holding) return;
 			if (nowActive) { Wake(g); return; }
-			foreach (var d in g.SelfAndDescendants().Where(d => d.activeSelf).ToArray())
+			foreach (var d in WasActive(g).ToArray())
 				foreach (var mb in d.components.OfType<MonoBehaviour>().ToArray())
 				{
 					foreach (var co in coroutines) if (co.owner == mb) co.done = true;
 					if (mb.awoken && mb.enabled) Call(mb, "OnDisable", null);
 				}
+		}
+
+		/// <summary>The object that went inactive and those below it that were active with it.</summary>
+		static IEnumerable<GameObject> WasActive(GameObject g)
+		{
+			yield return g;
+			foreach (Transform child in g.transform.Children.ToArray())
+				if (child.gameObject.activeSelf)
+					foreach (var d in WasActive(child.gameObject)) yield return d;
 		}
 
 		internal static void EnabledChanged(Behaviour b)
