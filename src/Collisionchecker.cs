@@ -16,7 +16,7 @@ public class Collisionchecker : MonoBehaviour {
 	/// </summary>
 	void OnCollisionEnter(Collision col) {
 		if (col.gameObject.tag == "Obstacle") {
-			if(!_playerref.Isshield || !_playerref.Isinvisible ){
+			if(!_playerref.Isshield && !_playerref.Isinvisible ){
 			if(!_playerref.Iscrashed){
 				_playerref._Collsionref.Carcrashed();
 			}

@@ -19,14 +19,12 @@ public class Helparrow : MonoBehaviour {
 		iTween.ValueTo (gameObject, iTween.Hash ("from", Offsetval, "to", Offsetval + 5, "time", 2, "delay", 0, "onupdatetarget", gameObject, "onupdate", "Setoffset", "ignoretimescale", true, "easetype", iTween.EaseType.easeInOutBounce));
 	}
     /// <summary>
-    /// Adds newval to the current x offset, so the offset builds up from calls instead of being set
-    /// outright.
+    /// Sets the x offset to the tween's value, so each tween slides it on from Offsetval by 5.
     /// </summary>
     void Setoffset(float newval)
     {
 		Vector2 Tempval = Thismat.mainTextureOffset;
-		Offsetval = Tempval.x;
-		Offsetval += newval;
+		Offsetval = newval;
 		Tempval = new Vector2 (Offsetval, Tempval.y);
 
 		Thismat.mainTextureOffset=Tempval;

@@ -45,6 +45,7 @@ public class Pathmanager : MonoBehaviour {
     //--- Left And Right Path Change
     //------------------------
     public void SetpathLeft() {
+        count = _AIref.Playerindex + 1;
 
         // At the leftmost lane (count 1) no force or tilt is applied, but the waypoints below are
         // still reloaded.
@@ -84,12 +85,14 @@ public class Pathmanager : MonoBehaviour {
 
         // Runs even when count did not change, so a blocked change still reloads the current lane.
         _AIref.Waypointcontainer = Pathsets[count - 1];
+        _AIref.Playerindex = count - 1;
         if (AIcontrol.Currentpoint < _AIref.Waypointcontainer.transform.childCount - 1) {
         }
         _AIref.Getwaypoints();
     }
     
     public void SetpathRight() {
+        count = _AIref.Playerindex + 1;
         // The rightmost lane is count == Pathsets.Length, which keeps Pathsets[count - 1] in
         // range.
         if(count < Pathsets.Length) {
@@ -120,6 +123,7 @@ public class Pathmanager : MonoBehaviour {
             }
         }
         _AIref.Waypointcontainer = Pathsets[count - 1];
+        _AIref.Playerindex = count - 1;
         if (AIcontrol.Currentpoint < _AIref.Waypointcontainer.transform.childCount - 1) {
         }
         _AIref.Getwaypoints();

@@ -133,6 +133,7 @@ public class onMousePress : MonoBehaviour
 			return;
 		case "Close_Store":
 			Menupage.onButtonClick = false;
+			onMousePress.OnmouseDown = false;
 			StorePage.obj.CloseStorepage();
 			return;
 		case "HomeBtn":
