@@ -22,7 +22,7 @@ public class Playercontrols : MonoBehaviour
 	public Playercollisions _Collsionref;
 	public Carstate Direction = Carstate.Forward;
 
-	public bool Isswipe, Isstop = true, Iscrashed, Isdrifting, Isbooster, Isshield, Isinvisible, Isdouble;
+	public bool Isswipe, Isstop = true, Iscrashed, Isbooster, Isshield, Isinvisible, Isdouble;
 	public bool Initalspeed, Isintrosound, Islooknow, Istrackchanged, Iscontrol, Ischeckdrift, Stuntnow, Stuntover;
 	public float Rotationvalue, Wheelrotationvalue, Distancetravelled;
 	public string Groundname = "Ground";
@@ -34,8 +34,17 @@ public class Playercontrols : MonoBehaviour
 	public float Boostertime = 3f;
 	public float Swipelength = 50f;
 
+	bool Drifting;
 	Vector3 Swipestart;
 	bool Isswiping;
+
+	/// <summary>Held on through the intro (stopped, not crashed); a drift holds it only while the car is
+	/// in a turn's trigger, as AIcopcontrol reads Turnobj while it is on.</summary>
+	public bool Isdrifting
+	{
+		get { return Drifting && (_Collsionref.Turnobj || (Isstop && !Iscrashed)); }
+		set { Drifting = value; }
+	}
 
 	void Awake()
 	{
@@ -83,9 +92,12 @@ public class Playercontrols : MonoBehaviour
 	void Swiped(string Way)
 	{
 		// A tutorial step holds the game; only the gesture it names does its work and resumes it.
-		if (Time.timeScale == 0 && Helppage.obj)
+		if (Time.timeScale == 0)
 		{
-			Helpgesture(Way);
+			if (Helppage.obj)
+			{
+				Helpgesture(Way);
+			}
 			return;
 		}
 		if (!Isswipe || Iscrashed)

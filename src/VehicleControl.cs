@@ -62,9 +62,15 @@ public class VehicleControl : MonoBehaviour
 		if (!_playerref.Isstop && !_playerref.Iscrashed)
 		{
 			float Top = _playerref.Isbooster ? Boosterspeed : (_playerref.Initalspeed ? Startspeed : Topspeed);
-			if (Vector3.Dot(Myrigidbody.velocity, transform.forward) < Top)
+			float Forward = Vector3.Dot(Myrigidbody.velocity, transform.forward);
+			if (Forward < Top)
 			{
 				Myrigidbody.AddForce(transform.forward * Myrigidbody.mass * Acceleration);
+			}
+			else
+			{
+				// Over the top speed of the moment (a boost or the start is over) the car slows back to it.
+				Myrigidbody.AddForce(-transform.forward * Myrigidbody.mass * Mathf.Clamp((Forward - Top) / Time.deltaTime, 0, Acceleration));
 			}
 		}
 		// Shown as km/h from units a second.
