@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's physics and cameras, plain: rigidbodies integrated each fixed
 // step (gravity is stored, not applied: there is no ground to land on), colliders as boxes from
-// position, size and scale, trigger and collision messages, raycasts, and wheel colliders that give
-// their body grip and let it yaw with the wheels' steer angle.
+// position, size and scale, trigger and collision messages (a body that runs into a collider with no
+// body stops moving into it), raycasts, and wheel colliders that give their body grip and let it yaw with the wheels' steer angle.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -156,9 +156,29 @@ namespace UnityEngine
 			var old = contacts;
 			contacts = now;
 			foreach (var pair in now)
-				if (!old.ContainsKey(pair.Key)) Notify(pair.Value.Item1, pair.Value.Item2, true);
+				if (!old.ContainsKey(pair.Key))
+				{
+					Block(pair.Value.Item1, pair.Value.Item2, boxes);
+					Block(pair.Value.Item2, pair.Value.Item1, boxes);
+					Notify(pair.Value.Item1, pair.Value.Item2, true);
+				}
 			foreach (var pair in old)
 				if (!now.ContainsKey(pair.Key)) Notify(pair.Value.a, pair.Value.b, false);
+		}
+
+		/// <summary>A new solid contact of a body (not kinematic) with a collider that has no body takes
+		/// away the body's velocity along the axis on which it last entered that collider's box.</summary>
+		static void Block(Collider self, Collider other, Dictionary<Collider, (Vector3 min, Vector3 max, Rigidbody rb)> boxes)
+		{
+			var (a, b) = (boxes[self], boxes[other]);
+			if (!a.rb || a.rb.isKinematic || b.rb || self.isTrigger || other.isTrigger) return;
+			Vector3 v = a.rb.velocity, into = (b.min + b.max - a.min - a.max) * 0.5f;
+			float[] speed = { v.x, v.y, v.z }, toward = { into.x, into.y, into.z };
+			float[] overlap = { Math.Min(a.max.x, b.max.x) - Math.Max(a.min.x, b.min.x), Math.Min(a.max.y, b.max.y) - Math.Max(a.min.y, b.min.y), Math.Min(a.max.z, b.max.z) - Math.Max(a.min.z, b.min.z) };
+			int axis = -1; float soonest = float.PositiveInfinity;
+			for (int i = 0; i < 3; i++)
+				if (speed[i] * toward[i] > 0 && overlap[i] / Math.Abs(speed[i]) < soonest) { axis = i; soonest = overlap[i] / Math.Abs(speed[i]); }
+			if (axis >= 0) a.rb.velocity = new Vector3(axis == 0 ? 0 : v.x, axis == 1 ? 0 : v.y, axis == 2 ? 0 : v.z);
 		}
 
 		static void Notify(Collider a, Collider b, bool enter)
