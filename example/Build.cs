@@ -1,5 +1,6 @@
 // Small helpers the scene builders use to make blank objects: art is not here, so every object is
 // an empty transform with only the components that the scripts look up.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class Build
@@ -27,11 +28,15 @@ public static class Build
 		return g;
 	}
 
+	/// <summary>Every button built, for the host to list the ones on screen.</summary>
+	public static readonly List<GameObject> Buttons = new List<GameObject>();
+
 	/// <summary>A button: a box that the camera in front of it can click; onMousePress when it handles the name.</summary>
 	public static GameObject Button(string name, Transform parent, float x, float y, bool pressable = true)
 	{
 		var g = Box(name, parent, new Vector3(x, y, 0), new Vector3(1.4f, 0.8f, 0.2f), false);
 		if (pressable) g.AddComponent<onMousePress>();
+		Buttons.Add(g);
 		return g;
 	}
 

@@ -45,7 +45,9 @@ public static partial class Scenes
 		Button("SettingsBtn", ui, 6, 3);
 		Button("FShare", ui, -6, 3);
 		var plus = Obj("Gplusbuttons").AddComponent<PlusButtonsAPIExample>();
-		plus.Buttons = new[] { Button("g_signin", ui, -6, -3), Button("LB", ui, -3, -3), Button("Ach", ui, 3, -3) };
+		// The sign-in button signs out when pressed again, and stays to sign in again.
+		Button("g_signin", ui, -6, -3);
+		plus.Buttons = new[] { Button("LB", ui, -3, -3), Button("Ach", ui, 3, -3) };
 	}
 
 	static void Garage()

@@ -1,8 +1,9 @@
 // The start: a console host that does the engine's part. It registers the scene builders, loads the
 // scene named on the command line (menu when none is), runs frames, and plays the commands typed on
 // standard input, one a line: click NAME, swipe left|right|up|down, key NAME, wait SECONDS (a long wait
-// shows the screen every 5 seconds on the way). After each it prints the scene's name and every
-// active TextMesh with a text as "name: text", marked when no camera sees it.
+// shows the screen every 5 seconds on the way). After each it prints the scene's name, every active
+// TextMesh with a text as "name: text" (marked when no camera sees it), the buttons on screen and,
+// in a race, the car's lane, heading and speed.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -15,7 +16,9 @@ public static class Program
 		string scene = args.Length > 0 ? args[0] : "menu";
 		if (!Engine.HasScene(scene)) { Console.WriteLine("No scene " + scene + "; scenes: menu, Upgradecar, Loading, Loopscene1, " + Scenes.Tutorial); return 1; }
 		Engine.LoadScene(scene);
-		Engine.Run(0.1f);
+		// A second of game time first, as when the scene is reached from another: the garage counts a
+		// tap within 0.75 s of time 0 as the second of a double tap.
+		Engine.Run(1);
 		Show();
 		string line;
 		while ((line = Console.ReadLine()) != null && !Application.quitRequested)
@@ -94,6 +97,11 @@ public static class Program
 		Console.WriteLine("[" + Application.loadedLevelName + "]");
 		foreach (var text in UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => t.text.Length > 0))
 			Console.WriteLine("  " + text.name + ": " + text.text + (OnScreen(text.gameObject) ? "" : "   (off screen)"));
+		Build.Buttons.RemoveAll(b => !b);
+		var buttons = Build.Buttons.Where(b => b.activeInHierarchy && OnScreen(b)).Select(b => b.name).ToArray();
+		if (buttons.Length > 0) Console.WriteLine("  buttons: " + string.Join(", ", buttons));
+		var player = Playercontrols.Mee;
+		if (player) Console.WriteLine("  car: lane " + (player._AIcar.Playerindex + 1) + ", heading " + player.Direction + ", " + Math.Round(player.Vehicle.speed) + " km/h");
 	}
 
 	/// <summary>Seen by a camera that shows its layer, and not scaled to nothing.</summary>

@@ -52,7 +52,9 @@ public static partial class Scenes
 		var controls = car.AddComponent<Playercontrols>();
 		var t = car.transform;
 
-		var collisions = Box("Playerbody", t, Vector3.zero, new Vector3(2.4f, 2, 4.8f), true).AddComponent<Playercollisions>();
+		// The trigger reaches 1.5 ahead of the solid box, more than a fixed step's move at booster speed,
+		// so Playercollisions meets an obstacle (and lets an invisible car through) before the body does.
+		var collisions = Box("Playerbody", t, Vector3.zero, new Vector3(2.4f, 2, 7.4f), true).AddComponent<Playercollisions>();
 		collisions.BoosterEffectPosi = Obj("Boosterposition", t, new Vector3(0, 1, 2));
 		foreach (var (name, x, z) in new[] { ("FrontLeft", -0.9f, 1.4f), ("FrontRight", 0.9f, 1.4f), ("BackLeft", -0.9f, -1.4f), ("BackRight", 0.9f, -1.4f) })
 			Obj(name + "WheelCollider", t, new Vector3(x, -0.3f, z)).AddComponent<WheelCollider>();

@@ -16,6 +16,7 @@ public static partial class Scenes
 		public float Yaw;
 		public Vector3[] Line;
 		public GameObject[] Lanes;
+		public AIreferences Traffic;
 
 		public float Length => Enumerable.Range(1, Line.Length - 1).Sum(i => Vector3.Distance(Line[i - 1], Line[i]));
 
@@ -72,8 +73,9 @@ public static partial class Scenes
 		loop.SnowStraight = loop.SnowLeft = loop.SnowRight = loop.SnowStraightjoint = loop.SnowLeftjoint = loop.SnowRightjoint = none;
 	}
 
-	/// <summary>The parts every piece has: lanes with their Pathmanager, the attach points, a save
-	/// point and coins in the middle lane.</summary>
+	/// <summary>The parts every piece has: lanes with their Pathmanager, an AIreferences that re-arms
+	/// the lane triggers when the piece is laid again, the attach points, a save point and coins in
+	/// the middle lane.</summary>
 	static Piece NewPiece(string name, float yaw, params Vector3[] line)
 	{
 		var piece = new Piece { Root = Obj(name, null, Vector3.zero, null, false), Yaw = yaw, Line = line };
@@ -88,6 +90,7 @@ public static partial class Scenes
 			piece.Place(Box("Path" + lane, null, Vector3.zero, new Vector3(LaneWidth - 0.2f, 3, 2), true, "Path"), 5, lane).transform.parent = road.transform;
 		}
 		road.Pathsets = piece.Lanes;
+		piece.Traffic = Obj("Traffic", piece.Root.transform).AddComponent<AIreferences>();
 		piece.Place(Obj("Attachposition", null), piece.Length, 2, 0);
 		piece.Place(Box("Attachtrack", null, Vector3.zero, Vector3.one, true), piece.Length - 100, 2, 0);
 		piece.Across("Savepoint", 15, "Savepoint");
@@ -136,11 +139,11 @@ public static partial class Scenes
 		return p.Root;
 	}
 
-	/// <summary>AI traffic under AIreferences: a light van that changes lanes with its indicators, a
+	/// <summary>AI traffic under the piece's AIreferences: a light van that changes lanes with its indicators, a
 	/// heavy lorry, a cop car, and an EnemyCar started by its layer-16 start trigger.</summary>
 	static void Traffic(Piece p)
 	{
-		var traffic = Obj("Traffic", p.Root.transform).AddComponent<AIreferences>();
+		var traffic = p.Traffic;
 		var van = AICar(p, traffic.transform, "Van", 270, 1, "AI", true).GetComponent<MovingAICar>();
 		van.Startindex = 0;
 		van.EndIndex = 1;
