@@ -42,7 +42,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void SignInThenSignOutHidesTheSignInButtons()
+	public void SignOutHidesTheServiceButtonsAndSignInStaysToSignInAgain()
 	{
 		Load("menu");
 		if (PlayGameServices.isSignedIn()) PlayGameServices.signOut();
@@ -51,8 +51,9 @@ public class MenuTests
 		Assert.True(Find("ButtonSounds").GetComponent<AudioSource>().clip.name == "Gplus");
 		Click("g_signin");
 		Assert.False(PlayGameServices.isSignedIn());
-		Assert.False(Shown("g_signin"));
 		Assert.False(Shown("LB"));
+		Click("g_signin");
+		Assert.True(PlayGameServices.isSignedIn());
 	}
 
 	[Fact]

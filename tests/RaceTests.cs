@@ -32,18 +32,50 @@ public class RaceTests
 	public void SwipesAndArrowKeysChangeLanes()
 	{
 		Race();
-		Assert.True(Until(() => !Player._Collsionref.Turnobj && !Player.Stuntnow, 10));
-		int lane = Player._AIcar.Playerindex;
-		Swipe("left");
-		Assert.Equal(lane - 1, Player._AIcar.Playerindex);
-		Assert.Equal("Lane" + lane, Player._AIcar.Waypointcontainer.name);
-		Swipe("right");
-		Assert.Equal(lane, Player._AIcar.Playerindex);
-		var road = Player._Collsionref.Pathobj.GetComponent<Pathmanager>();
-		int count = road.count;
-		Program.Play("key LeftArrow");
-		Assert.Equal(count + 1, road.count);
-		Assert.True(Player.Istrackchanged);
+		Assert.True(Until(() => Player._Collsionref.Pathobj.transform.root.gameObject == Loopmanager.Mee.Pathcreated[2], 20));
+		Wait(0.5f);
+		Assert.Equal(2, Lane());
+		// Each move is checked by the lane the car settles in; the keys go on from the swiped lane.
+		foreach (var (move, lane) in new[] { ("swipe left", 1), ("key LeftArrow", 2), ("key RightArrow", 1), ("key RightArrow", 1), ("swipe right", 2) })
+		{
+			Assert.Null(Program.Play(move));
+			Wait(1.2f);
+			Assert.Equal(lane, Lane());
+		}
+	}
+
+	/// <summary>The lane (1 to 3) of the car's piece that the car is within half a lane's width of, or 0.</summary>
+	static int Lane()
+	{
+		var lanes = Player._AIcar.Waypointset;
+		for (int i = 0; i < lanes.Length; i++)
+			if (FromLine(lanes[i]) < Scenes.LaneWidth / 2) return i + 1;
+		return 0;
+	}
+
+	/// <summary>The car's distance from the line through a lane's waypoints.</summary>
+	static float FromLine(GameObject lane)
+	{
+		Vector3 car = Player.transform.position;
+		var points = lane.transform.Cast<Transform>().Select(t => t.position).ToArray();
+		float best = float.MaxValue;
+		for (int i = 1; i < points.Length; i++)
+		{
+			Vector3 a = points[i - 1], b = points[i];
+			float t = Mathf.Clamp01(Vector3.Dot(car - a, b - a) / (b - a).sqrMagnitude);
+			best = System.Math.Min(best, Vector3.Distance(car, a + (b - a) * t));
+		}
+		return best;
+	}
+
+	[Fact]
+	public void CarKeepsToItsLanesThroughTheBendsLapAfterLap()
+	{
+		Race();
+		// Two laps of straight, left bend, straight and right bend.
+		Wait(72);
+		float nearest = Object.FindObjectsOfType<Pathmanager>().SelectMany(road => road.Pathsets).Min(FromLine);
+		Assert.True(nearest < Scenes.LaneWidth, "the car is " + nearest + " from a lane");
 	}
 
 	[Fact]
@@ -55,7 +87,7 @@ public class RaceTests
 		Swipe("left");
 		Assert.Equal(Playercontrols.Carstate.Left, Player.Direction);
 		Assert.False(Shown("Leftarrow"));
-		Wait(0.5f);
+		Wait(1.2f);
 		Assert.True(Player.Distancetravelled > before + 10);
 		Assert.True(Player.GetComponent<Rigidbody>().velocity.x < -20);
 	}
@@ -95,10 +127,13 @@ public class RaceTests
 		Assert.Equal("1", Text("Boosters"));
 		Assert.True(Shown("Boostereffect"));
 		Wait(1);
-		Assert.True(Player.Vehicle.speed > 180);
+		Assert.True(Player.Vehicle.speed > 200);
 		Wait(3);
 		Assert.False(Player.Isbooster);
 		Assert.False(Shown("Boostereffect"));
+		// Back down to the top speed once the boost is over.
+		Wait(1.5f);
+		Assert.InRange(Player.Vehicle.speed, 140, 150);
 		Playercontrols.Boostercount = 0;
 		Swipe("up");
 		Assert.False(Player.Isbooster);
@@ -132,6 +167,10 @@ public class RaceTests
 		Assert.True(Player.Isinvisible);
 		Assert.False(Player.Isshield);
 		Assert.Equal("Invisible", Player.Vehicle.Totalcarbodies[0].GetComponent<Renderer>().material.name);
+		// The invisible car drives through an obstacle.
+		Touch(Find("Wall"));
+		Assert.False(Player.Iscrashed);
+		Assert.True(Find("Wall").GetComponent<Collider>().isTrigger);
 		Touch(Find("Doublecoins"));
 		Assert.True(Player.Isdouble);
 		int coins = UIcontrol.Mee.Coinscollected;

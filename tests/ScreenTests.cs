@@ -30,6 +30,19 @@ public class ScreenTests
 	}
 
 	[Fact]
+	public void DriftEndsWhenTheCarLeavesTheDriftPoint()
+	{
+		Race();
+		Assert.True(Until(() => Shown("Drift"), 20));
+		// Late in the drift point, so the drift's time outlasts it.
+		Wait(1.6f);
+		Click("Drift");
+		Assert.True(Player.Isdrifting);
+		Assert.True(Until(() => !Player._Collsionref.Turnobj, 2));
+		Assert.False(Player.Isdrifting);
+	}
+
+	[Fact]
 	public void MissionShowsThenCompletesWithABonusAndTheNextFollows()
 	{
 		Load("Loopscene1");
@@ -76,6 +89,10 @@ public class ScreenTests
 		float distance = Player.Distancetravelled;
 		Wait(1);
 		Assert.Equal(distance, Player.Distancetravelled);
+		Playercontrols.Boostercount = 1;
+		Swipe("up");
+		Assert.False(Player.Isbooster);
+		Assert.Equal(1, Playercontrols.Boostercount);
 		Click("Resume");
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Shown("Pausetitle"));
@@ -113,6 +130,26 @@ public class ScreenTests
 		Wait(10);
 		Assert.False(Player.Isinvisible);
 		Assert.False(Player.Isstop);
+	}
+
+	[Fact]
+	public void RepairAfterRunningIntoTheWallDrivesOnFromTheSavePoint()
+	{
+		Race();
+		PlayerPrefs.SetInt("totalcoins", 500);
+		// On the next straight, past its invisibility pickup, into the lane of its wall.
+		Assert.True(Until(() => Player._Collsionref.Pathobj.transform.root.gameObject == Loopmanager.Mee.Pathcreated[2], 20));
+		Wait(6.5f);
+		Swipe("left");
+		Assert.True(Until(() => Player.Iscrashed, 5));
+		var wall = Find("Wall").transform.position;
+		Assert.True(Until(() => Find("Repairpage").transform.localScale.x >= 1.5f, 6));
+		Assert.True(Vector3.Distance(Player.transform.position, wall) < 6);
+		Click("Repair");
+		Assert.True(Player._Collsionref.Savepointobj.activeInHierarchy);
+		int coins = UIcontrol.Mee.Coinscollected;
+		Wait(8);
+		Assert.True(UIcontrol.Mee.Coinscollected > coins);
 	}
 
 	[Fact]

@@ -63,12 +63,12 @@ public static class Game
 	public static GameObject Fresh(string name) => Object.FindObjectsOfType<BoxCollider>().First(c => c.name == name && c.enabled).gameObject;
 
 	/// <summary>The race past its intro: the car is driving, swipes are read, and it is past the
-	/// lane triggers at the start of a piece.</summary>
+	/// lane triggers at the start of the second piece, before its first turn.</summary>
 	public static void Race(string scene = "Loopscene1")
 	{
 		Load(scene);
-		Assert.True(Until(() => Player.Isswipe, 20));
-		Wait(1);
+		Assert.True(Until(() => Player.Isswipe && Player._Collsionref.Pathobj && Player._Collsionref.Pathobj.transform.root.gameObject == Loopmanager.Mee.Pathcreated[1], 25));
+		Wait(0.8f);
 	}
 
 	/// <summary>Moves the object onto the player's body, so the next fixed step finds the contact.</summary>
