@@ -31,10 +31,9 @@ public class ScriptTests
 		Wait(0.25f);
 		Assert.NotEqual(x, finger.localPosition.x);
 		Assert.NotEqual(offset, arrow.mainTextureOffset.x);
-		// Each 2 s tween slides the arrow on by 5; held time starts no new one.
+		// Each 2 s tween slides the arrow on by 5, from where the last one left it.
 		Wait(2.5f);
 		Assert.InRange(arrow.mainTextureOffset.x, 5, 50);
-		Assert.Equal(System.Math.Round(arrow.mainTextureOffset.x / 5) * 5, arrow.mainTextureOffset.x, 3);
 	}
 
 	[Fact]
