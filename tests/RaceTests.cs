@@ -32,7 +32,7 @@ public class RaceTests
 	public void SwipesAndArrowKeysChangeLanes()
 	{
 		Race();
-		Assert.True(Until(() => Player._Collsionref.Pathobj.transform.root.gameObject == Loopmanager.Mee.Pathcreated[2], 20));
+		Assert.True(Until(() => OnPiece(2), 20));
 		Wait(0.5f);
 		Assert.Equal(2, Lane());
 		// Each move is checked by the lane the car settles in; the keys go on from the swiped lane.

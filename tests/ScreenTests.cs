@@ -138,7 +138,7 @@ public class ScreenTests
 		Race();
 		PlayerPrefs.SetInt("totalcoins", 500);
 		// On the next straight, past its invisibility pickup, into the lane of its wall.
-		Assert.True(Until(() => Player._Collsionref.Pathobj.transform.root.gameObject == Loopmanager.Mee.Pathcreated[2], 20));
+		Assert.True(Until(() => OnPiece(2), 20));
 		Wait(6.5f);
 		Swipe("left");
 		Assert.True(Until(() => Player.Iscrashed, 5));

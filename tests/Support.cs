@@ -67,8 +67,15 @@ public static class Game
 	public static void Race(string scene = "Loopscene1")
 	{
 		Load(scene);
-		Assert.True(Until(() => Player.Isswipe && Player._Collsionref.Pathobj && Player._Collsionref.Pathobj.transform.root.gameObject == Loopmanager.Mee.Pathcreated[1], 25));
+		Assert.True(Until(() => Player.Isswipe && OnPiece(1), 25));
 		Wait(0.8f);
+	}
+
+	/// <summary>The car has passed the lane triggers of that piece of the loop (from 0).</summary>
+	public static bool OnPiece(int index)
+	{
+		var road = Player._Collsionref.Pathobj;
+		return road && road.transform.root.gameObject == Loopmanager.Mee.Pathcreated[index];
 	}
 
 	/// <summary>Moves the object onto the player's body, so the next fixed step finds the contact.</summary>

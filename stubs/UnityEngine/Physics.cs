@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's physics and cameras, plain: rigidbodies integrated each fixed
 // step (gravity is stored, not applied: there is no ground to land on), colliders as boxes from
 // position, size and scale, trigger and collision messages (a body that runs into a collider with no
-// body stops moving into it), raycasts, and wheel colliders that give their body grip and let it yaw with the wheels' steer angle.
+// body stops moving into it), raycasts, and wheel colliders that give their body grip and let it yaw
+// with the wheels' steer angle.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -177,7 +178,11 @@ namespace UnityEngine
 			float[] overlap = { Math.Min(a.max.x, b.max.x) - Math.Max(a.min.x, b.min.x), Math.Min(a.max.y, b.max.y) - Math.Max(a.min.y, b.min.y), Math.Min(a.max.z, b.max.z) - Math.Max(a.min.z, b.min.z) };
 			int axis = -1; float soonest = float.PositiveInfinity;
 			for (int i = 0; i < 3; i++)
-				if (speed[i] * toward[i] > 0 && overlap[i] / Math.Abs(speed[i]) < soonest) { axis = i; soonest = overlap[i] / Math.Abs(speed[i]); }
+			{
+				// How long ago the body crossed into the box on this axis, at its present speed.
+				float since = overlap[i] / Math.Abs(speed[i]);
+				if (speed[i] * toward[i] > 0 && since < soonest) { axis = i; soonest = since; }
+			}
 			if (axis >= 0) a.rb.velocity = new Vector3(axis == 0 ? 0 : v.x, axis == 1 ? 0 : v.y, axis == 2 ? 0 : v.z);
 		}
 
