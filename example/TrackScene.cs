@@ -74,8 +74,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>The parts every piece has: lanes with their Pathmanager, an AIreferences that re-arms
-	/// the lane triggers when the piece is laid again, the attach points, a save point and coins in
-	/// the middle lane.</summary>
+	/// the lane triggers when the piece is laid again, the attach points, a save point, the end of the
+	/// lanes and coins in the middle lane.</summary>
 	static Piece NewPiece(string name, float yaw, params Vector3[] line)
 	{
 		var piece = new Piece { Root = Obj(name, null, Vector3.zero, null, false), Yaw = yaw, Line = line };
@@ -94,6 +94,11 @@ public static partial class Scenes
 		piece.Place(Obj("Attachposition", null), piece.Length, 2, 0);
 		piece.Place(Box("Attachtrack", null, Vector3.zero, Vector3.one, true), piece.Length - 100, 2, 0);
 		piece.Across("Savepoint", 15, "Savepoint");
+		// The end of the lanes (AIcontrol stops following 25 units before their last point):
+		// Playercollisions sets the car straight there, so a lane change made in the last units ends on
+		// the next piece's lanes. 12 units before the end, as a car that leaves a bend a little off its
+		// lane drifts back to it by then; set straight sooner, it runs on into the next lane.
+		piece.Across("Pathend", piece.Length - 12, "Pathend");
 		for (float s = 40; s < piece.Length - 20; s += 12) piece.Place(Coin("Coin", null, Vector3.zero), s);
 		return piece;
 	}

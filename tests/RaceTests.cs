@@ -69,6 +69,18 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void LaneChangeInTheLastUnitsOfAPieceEndsOnTheNextPiecesLanes()
+	{
+		Load("Loopscene1");
+		// 30 units before the end of the first straight, where AIcontrol is about to stop following.
+		Assert.True(Until(() => Player.Isswipe && Player.transform.position.z > 370, 20));
+		Swipe("left");
+		Assert.True(Until(() => Player.transform.position.z > 450, 5));
+		Assert.True(OnPiece(1));
+		Assert.Equal(1, Lane());
+	}
+
+	[Fact]
 	public void CarKeepsToItsLanesThroughTheBendsLapAfterLap()
 	{
 		Race();
