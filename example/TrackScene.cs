@@ -103,9 +103,9 @@ public static partial class Scenes
 		return piece;
 	}
 
-	static GameObject Straight()
+	static GameObject Straight(float length = 400)
 	{
-		var p = NewPiece("Straight", 0, Vector3.zero, new Vector3(0, 0, 400));
+		var p = NewPiece("Straight", 0, Vector3.zero, new Vector3(0, 0, length));
 		// Pickups, some in the side lanes; a coin placed by a marker.
 		p.Place(Box("Magnet", null, Vector3.zero, Vector3.one, true, "Magnet"), 120, 1);
 		p.Place(Box("Shield", null, Vector3.zero, Vector3.one, true, "Shield"), 140, 3);

@@ -1,5 +1,5 @@
-// The race with the tutorial: the help page and its texts, and the help triggers that
-// Playercollisions names, laid along the first straight in the order a player meets them.
+// The race with the tutorial: the help page and its texts, the help triggers that Playercollisions
+// names, laid along the first straight in the order a player meets them, and the tutorial's track.
 using UnityEngine;
 using static Build;
 
@@ -46,8 +46,16 @@ public static partial class Scenes
 		Box("Shield", null, new Vector3(0, 0.5f, 302), new Vector3(14, 3, 1), true, "Shield");
 		Trigger("Acquireinvisible", 314);
 		Box("Invisible", null, new Vector3(0, 0.5f, 319), new Vector3(14, 3, 1), true, "Invisible");
+		// The tutorial's own track. Playercollisions moves the car to lane 3 8 s after the first lane
+		// trigger, near the 360th unit: its straights are 600 long, so the car is in lane 3 before the
+		// lanes end, and its first bend turns right, as a car leaves a bend a little off its lane on
+		// the side the bend turns to (after a left bend it touches lane 2's trigger too, which wins).
+		var loop = GameObject.Find("Loopmanager").GetComponent<Loopmanager>();
+		loop.Loopstring = "T1S1,T1R1,T1S1,T1L1";
+		Object.Destroy(loop.BeachStraight[0]);
+		loop.BeachStraight = new[] { Straight(600) };
 		// The car-hit step rides on the heavy traffic car of every straight.
-		var lorry = GameObject.Find("Loopmanager").GetComponent<Loopmanager>().BeachStraight[0].transform.Find("Traffic/Lorry");
+		var lorry = loop.BeachStraight[0].transform.Find("Traffic/Lorry");
 		Box("Carhithelp", lorry, new Vector3(0, 0, -8), new Vector3(LaneWidth * 3 + 2, 3, 2), true);
 	}
 }

@@ -232,6 +232,13 @@ public class ScreenTests
 		Assert.True(Held(8));
 		Click("NextBtn");
 		Assert.Equal(1, Time.timeScale);
+		// The tutorial's move to lane 3 holds: the car meets the next lorry there, and the crash ends it.
+		Assert.True(Until(() => Time.timeScale == 0, 25) && Helppage.obj.Helpcount == 8);
+		Assert.Equal(2, Player._AIcar.Playerindex);
+		Click("NextBtn");
+		Assert.True(Player.Iscrashed);
+		Assert.False(Shown("Distance"));
+		Assert.True(Until(() => Application.loadedLevelName == "Upgradecar", 8));
 	}
 
 	[Fact]
