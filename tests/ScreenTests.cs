@@ -200,7 +200,7 @@ public class ScreenTests
 	public void TutorialHoldsEachStepUntilItsGestureDoesItsWork()
 	{
 		Load(Scenes.Tutorial);
-		bool Held(int step) => Until(() => Time.timeScale == 0, 15) && Helppage.obj.Helpcount == step;
+		bool Held(int step, float seconds = 15) => Until(() => Time.timeScale == 0, seconds) && Helppage.obj.Helpcount == step;
 		Assert.True(Held(1));
 		Assert.True(Shown("Leftswipetxt"));
 		int lane = Player._AIcar.Playerindex;
@@ -233,7 +233,7 @@ public class ScreenTests
 		Click("NextBtn");
 		Assert.Equal(1, Time.timeScale);
 		// The tutorial's move to lane 3 holds: the car meets the next lorry there, and the crash ends it.
-		Assert.True(Until(() => Time.timeScale == 0, 25) && Helppage.obj.Helpcount == 8);
+		Assert.True(Held(8, 25));
 		Assert.Equal(2, Player._AIcar.Playerindex);
 		Click("NextBtn");
 		Assert.True(Player.Iscrashed);
