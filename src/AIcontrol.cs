@@ -79,10 +79,11 @@ public class AIcontrol : MonoBehaviour
             Points[i] = newtr.gameObject;
             i++;
         }
+        // If no point is within 55 units, Currentpoint keeps its old value, held to the last point
+        // of a shorter lane.
+        Currentpoint = Mathf.Min(Currentpoint, Points.Length - 1);
         for (int j = 0; j < Points.Length; j++)
         {
-            // If no point is within 55 units, Currentpoint keeps its old value, which may be past
-            // the end of a shorter lane.
             if (Vector3.Distance(transform.position, Points[j].transform.position) < 55)
             {
                 // Currentpoint is static, so every AIcontrol instance shares this index.

@@ -208,9 +208,8 @@ public class AIcopcontrol : MonoBehaviour
         }
         //Navigation
         Vector3 relativeVector = transform.InverseTransformPoint(new Vector3(Targetobject.transform.position.x, transform.position.y, Targetobject.transform.position.z));
-        // The divisor is the target's distance from the world origin, not from the cop, so
-        // steering weakens further from the origin.
-        inputSteer = relativeVector.x / Targetobject.transform.position.magnitude;
+        // Sideways share of the direction to the target, in the range -1 to 1.
+        inputSteer = relativeVector.x / relativeVector.magnitude;
     }
     void Resetcar()
     {
@@ -221,9 +220,8 @@ public class AIcopcontrol : MonoBehaviour
         Righthit.SetActive(true);
         Bodyhit.SetActive(true);
         GetWaypointsAI();
-        // Turns off collisions between objects on layer 8, the same call Applyforce makes for
-        // layers 1 and 8.
-        Physics.IgnoreLayerCollision(8, 8);
+        // Turns collisions between layers 1 and 8 back on, which Applyforce turned off.
+        Physics.IgnoreLayerCollision(1, 8, false);
     }
     /// <summary>
     /// Zero runs the timed push sequence; a positive value blasts from the right hit point, a

@@ -194,7 +194,9 @@ public class AIenemycarcontrol : MonoBehaviour {
 		// The integer Random.Range excludes its upper bound, so the horn repeats every 6 to 9
 		// whole seconds.
 		InvokeRepeating("Harnnow",0f,Random.Range(6,10));
+		if(Thisaudio){
 		Thisaudio.volume=0.75f;
+		}
 		Setmass(1500);
 		Isstarted=true;
 		
@@ -275,17 +277,18 @@ public class AIenemycarcontrol : MonoBehaviour {
 		Ismoving=false;
 		Setwheelstatus(false);
 		}else{
-			if(col.transform.parent.GetComponent<AIenemycarcontrol>() && !col.transform.parent.GetComponent<AIenemycarcontrol>().Ismoving){
+			if(col.transform.parent && col.transform.parent.GetComponent<AIenemycarcontrol>() && !col.transform.parent.GetComponent<AIenemycarcontrol>().Ismoving){
 				Ismoving=false;
 				Setwheelstatus(false);
 			}
 		}
-		}else if(col.transform.name=="AI_Body"|| col.transform.tag=="AI"){
+		}
+		if(col.transform.name=="AI_Body"|| col.transform.tag=="AI"){
 		if(col.transform.GetComponent<MovingAICar>() && !col.transform.GetComponent<MovingAICar>().Ismoving){
 		Ismoving=false;
 		Setwheelstatus(false);
 		}else{
-			if(col.transform.parent.GetComponent<MovingAICar>() && !col.transform.parent.GetComponent<MovingAICar>().Ismoving){
+			if(col.transform.parent && col.transform.parent.GetComponent<MovingAICar>() && !col.transform.parent.GetComponent<MovingAICar>().Ismoving){
 				Ismoving=false;
 				Setwheelstatus(false);
 			}
@@ -357,6 +360,10 @@ public class AIenemycarcontrol : MonoBehaviour {
 		
 	}
 	public void Resetcar(){
+		// A start's pending speed revert, horn and distance check end with the reset.
+		CancelInvoke("Makenormalspeed");
+		CancelInvoke("Harnnow");
+		CancelInvoke("checkPlayerDistance");
 		Setwheelstatus(false);
 		if(GetComponent<Rigidbody>()){
 		// Destroy takes effect at the end of the frame, so the new Rigidbody is added after a
@@ -371,6 +378,9 @@ public class AIenemycarcontrol : MonoBehaviour {
 		Myrigidbody=GetComponent<Rigidbody>();
 		}
 		Myrigidbody=GetComponent<Rigidbody>();
+		Vector3 Tempvec=Myrigidbody.centerOfMass;
+		Tempvec.y=vehicleCenterOfMass;
+		Myrigidbody.centerOfMass=Tempvec;
 		Myrigidbody.velocity=Vector3.zero;
 		Myrigidbody.angularVelocity=Vector3.zero;
 		Ismoving=false;
@@ -378,7 +388,7 @@ public class AIenemycarcontrol : MonoBehaviour {
 		Myrigidbody.transform.localEulerAngles=Initialrot;
 		Myrigidbody.drag=0;
 		Myrigidbody.mass=Initialmass;
-		Speedofvehicle=30;
+		Speedofvehicle=Initialspeed;
 		Lefthit.SetActive(true);
 		Righthit.SetActive(true);
 		Bodyhit.SetActive(true);
@@ -445,6 +455,7 @@ public class AIenemycarcontrol : MonoBehaviour {
 		}
 		StopAllIndicators();
 		CancelInvoke("Harnnow");
+		CancelInvoke("checkPlayerDistance");
 	}
 	private void Forwardforce(){
 		// Impact forces scale with the player's speed: at 20 units/s, Forwardvalue is 5 and
@@ -468,7 +479,7 @@ public class AIenemycarcontrol : MonoBehaviour {
 		iTween.RotateTo(Bodyobj.gameObject,iTween.Hash("z",70,"y",60,"time",0.5,"delay",0.1,"easetype","Linear","islocal", true));
 		}
 		yield return new WaitForSeconds(0.25f);
-		Myrigidbody.velocity.Normalize();
+		Myrigidbody.velocity=Myrigidbody.velocity.normalized;
 		yield return new WaitForSeconds(0.25f);
 		// The car is brought to rest about 0.61 seconds after a head-on hit.
 		Myrigidbody.velocity=Vector3.zero;

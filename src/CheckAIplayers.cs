@@ -67,7 +67,7 @@ if(col.transform.parent.GetComponent<AIenemycarcontrol>())
 			transform.parent.GetComponent<AIenemycarcontrol>().Ismoving=false;
 			transform.parent.GetComponent<AIenemycarcontrol>().Setwheelstatus(false);
 			transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().drag=5;
-			transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().velocity.Normalize();
+			transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().velocity=transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().velocity.normalized;
 			}
 		}
 		else if(transform.parent.GetComponent<AIenemycarcontrol>() && transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>()){
@@ -78,8 +78,9 @@ if(col.transform.parent.GetComponent<AIenemycarcontrol>())
 		}
 }
 
-if(col.transform.parent.GetComponent<MovingAICar>() && col.transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>()){
-// The other car gets the same one-second drag rise as this one.
+if(transform.parent.GetComponent<AIenemycarcontrol>() && col.transform.parent.GetComponent<MovingAICar>() && col.transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>()){
+// The other car gets the same one-second drag rise as this one; the block below does it for a
+// MovingAICar's sensor, so each car's drag is saved and raised once.
 StartCoroutine(ResetDrag(col.transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().drag,col.transform.parent.GetComponent<MovingAICar>().gameObject));
 col.transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().drag=5;
 }
@@ -118,7 +119,7 @@ transform.parent.GetComponent<AIenemycarcontrol>().Isslowdown=true;
 transform.parent.GetComponent<AIenemycarcontrol>().Ismoving=false;
 transform.parent.GetComponent<AIenemycarcontrol>().Setwheelstatus(false);
 transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().drag=5;
-transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().velocity.Normalize();
+transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().velocity=transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().velocity.normalized;
 }
 
 
@@ -139,7 +140,7 @@ if(col.transform.parent.GetComponent<MovingAICar>())
 					transform.parent.GetComponent<MovingAICar>().Ismoving=false;
 					transform.parent.GetComponent<MovingAICar>().Setwheelstatus(false);
 					transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().drag=5;
-					transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().velocity.Normalize();
+					transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().velocity=transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().velocity.normalized;
 					}
 				}
 				else if(transform.parent.GetComponent<MovingAICar>() && transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>())
@@ -148,7 +149,7 @@ if(col.transform.parent.GetComponent<MovingAICar>())
 				transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().drag=5;
 				}
 }
-if(col.transform.parent.GetComponent<MovingAICar>() && col.transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>()){
+if(transform.parent.GetComponent<MovingAICar>() && col.transform.parent.GetComponent<MovingAICar>() && col.transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>()){
 StartCoroutine(ResetDrag(col.transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().drag,col.transform.parent.GetComponent<MovingAICar>().gameObject));
 col.transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().drag=5;
 }
@@ -180,7 +181,7 @@ transform.parent.GetComponent<MovingAICar>().Isslowdown=true;
 transform.parent.GetComponent<MovingAICar>().Ismoving=false;
 transform.parent.GetComponent<MovingAICar>().Setwheelstatus(false);
 transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().drag=5;
-transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().velocity.Normalize();
+transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().velocity=transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().velocity.normalized;
 }
 
 
@@ -224,7 +225,7 @@ transform.parent.GetComponent<MovingAICar>().Isslowdown=true;
 transform.parent.GetComponent<MovingAICar>().Ismoving=false;
 transform.parent.GetComponent<MovingAICar>().Setwheelstatus(false);
 transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().drag=5;
-transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().velocity.Normalize();
+transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().velocity=transform.parent.GetComponent<MovingAICar>().GetComponent<Rigidbody>().velocity.normalized;
 }
 
 if(transform.parent.GetComponent<AIenemycarcontrol>() && !transform.parent.GetComponent<AIenemycarcontrol>().Isslowdown)
@@ -233,7 +234,7 @@ transform.parent.GetComponent<AIenemycarcontrol>().Isslowdown=true;
 transform.parent.GetComponent<AIenemycarcontrol>().Ismoving=false;
 transform.parent.GetComponent<AIenemycarcontrol>().Setwheelstatus(false);
 transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().drag=5;
-transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().velocity.Normalize();
+transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().velocity=transform.parent.GetComponent<AIenemycarcontrol>().GetComponent<Rigidbody>().velocity.normalized;
 }
 }
 

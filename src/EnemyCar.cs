@@ -197,8 +197,10 @@ public class EnemyCar : MonoBehaviour
     }
 	void AfterExplosion(){
 		iTween.Stop (gameObject);
-		ExplosionEffect.SetActive (false);
-		ExplosionEffect.transform.parent = gameObject.transform;
+		if (ExplosionEffect != null) {
+			ExplosionEffect.SetActive (false);
+			ExplosionEffect.transform.parent = gameObject.transform;
+		}
 	}
 	void extracted(){
 		if (BackLight_Right != null) {
@@ -264,7 +266,9 @@ public class EnemyCar : MonoBehaviour
 				Triggers[i].GetComponent<Collider>().isTrigger=true;
 			}
 		}
-		Starttriggerobj.SetActive (true);
+		if (Starttriggerobj) {
+			Starttriggerobj.SetActive (true);
+		}
 	}
 
 	void Update(){

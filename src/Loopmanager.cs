@@ -70,12 +70,15 @@ public class Loopmanager : MonoBehaviour
 		}
 		// Splits Loopstring on commas by hand. Each comma closes the piece before it, and once
 		// only the last piece is left, the characters after the final comma are appended to it.
-		// With "T1S1,T1L1" the result is "T1S1" and "T1L1".
+		// With "T1S1,T1L1" the result is "T1S1" and "T1L1"; a string without a comma is one piece.
 		char[] charArray = Loopstring.ToCharArray ();
 
 		// The number of comma-separated parts fixes the length of Substrings.
 		int commacount = Loopstring.Split (',').Length;
 		Substrings = new string[commacount];
+		if (commacount == 1) {
+			Substrings [0] = Loopstring;
+		}
 		for (int i = 0; i < charArray.Length; i++) {
 
 			if (charArray [i] == ',') {
@@ -142,7 +145,7 @@ public class Loopmanager : MonoBehaviour
 				// A straight joint that follows a turn opens the side matching that turn and moves
 				// its Attachposition onto that side's Attachpos, so the next piece continues from
 				// the open side.
-				if(chararr[2]=='S' && i-1>0)
+				if(chararr[2]=='S' && i>0)
 				{
 					
 					if(Substrings[i-1].Contains("L"))
@@ -196,16 +199,16 @@ public class Loopmanager : MonoBehaviour
 			case 1:
 			if(Tracknumber>BeachStraight.Length && Tracktype=="S")
 			{Tracknumber=BeachStraight.Length;}
-			if(BeachStraight.Length>0){
+			if(BeachStraight.Length>0 && Tracktype=="S"){
 			Straightobj=BeachStraight[Tracknumber-1].gameObject;}
-			if(Tracknumber>BeachStraight.Length && Tracktype=="L")
+			if(Tracknumber>BeachLeft.Length && Tracktype=="L")
 			{Tracknumber=BeachLeft.Length;}
 					Debug.Log(BeachLeft.Length+"..."+ThemeNumber);
-					if(BeachLeft.Length>0){
+					if(BeachLeft.Length>0 && Tracktype=="L"){
 					Leftobj=BeachLeft[Tracknumber-1].gameObject;		}
-			if(Tracknumber>BeachStraight.Length && Tracktype=="R")
+			if(Tracknumber>BeachRight.Length && Tracktype=="R")
 			{Tracknumber=BeachRight.Length;}
-			if(BeachRight.Length>0){
+			if(BeachRight.Length>0 && Tracktype=="R"){
 			Rightobj=BeachRight[Tracknumber-1].gameObject;}
 			if(Tracktype=="SJ")
 			{
@@ -217,7 +220,7 @@ public class Loopmanager : MonoBehaviour
 			}
 			if(Tracktype=="RJ")
 			{
-				if(Tracknumber>BeachStraightjoint.Length)
+				if(Tracknumber>BeachRightjoint.Length)
 				{
 				Tracknumber=BeachRightjoint.Length;}
 				if(BeachRightjoint.Length>0){
@@ -225,7 +228,7 @@ public class Loopmanager : MonoBehaviour
 			}
 			if(Tracktype=="LJ")
 			{
-				if(Tracknumber>BeachStraightjoint.Length)
+				if(Tracknumber>BeachLeftjoint.Length)
 				{
 				Tracknumber=BeachLeftjoint.Length;}
 				if(BeachLeftjoint.Length>0){
@@ -236,15 +239,15 @@ public class Loopmanager : MonoBehaviour
 			case 2:
 			if(Tracknumber>CityStraight.Length && Tracktype=="S")
 			{Tracknumber=CityStraight.Length;}
-			if(CityStraight.Length>0){
+			if(CityStraight.Length>0 && Tracktype=="S"){
 			Straightobj=CityStraight[Tracknumber-1].gameObject;}
-			if(Tracknumber>CityStraight.Length && Tracktype=="L")
+			if(Tracknumber>CityLeft.Length && Tracktype=="L")
 			{Tracknumber=CityLeft.Length;}
-					if(CityLeft.Length>0){
+					if(CityLeft.Length>0 && Tracktype=="L"){
 					Leftobj=CityLeft[Tracknumber-1].gameObject;		}
-			if(Tracknumber>CityStraight.Length && Tracktype=="R")
+			if(Tracknumber>CityRight.Length && Tracktype=="R")
 			{Tracknumber=CityRight.Length;}
-			if(CityRight.Length>0){
+			if(CityRight.Length>0 && Tracktype=="R"){
 			Rightobj=CityRight[Tracknumber-1].gameObject;}
 			if(Tracktype=="SJ")
 			{
@@ -256,7 +259,7 @@ public class Loopmanager : MonoBehaviour
 			}
 			if(Tracktype=="RJ")
 			{
-				if(Tracknumber>CityStraightjoint.Length)
+				if(Tracknumber>CityRightjoint.Length)
 				{
 				Tracknumber=CityRightjoint.Length;}
 				if(CityRightjoint.Length>0){
@@ -264,7 +267,7 @@ public class Loopmanager : MonoBehaviour
 			}
 			if(Tracktype=="LJ")
 			{
-				if(Tracknumber>CityStraightjoint.Length)
+				if(Tracknumber>CityLeftjoint.Length)
 				{
 				Tracknumber=CityLeftjoint.Length;}
 				if(CityLeftjoint.Length>0){
@@ -275,15 +278,15 @@ public class Loopmanager : MonoBehaviour
 			case 3:
 			if(Tracknumber>DesertStraight.Length && Tracktype=="S")
 			{Tracknumber=DesertStraight.Length;}
-			if(DesertStraight.Length>0){
+			if(DesertStraight.Length>0 && Tracktype=="S"){
 			Straightobj=DesertStraight[Tracknumber-1].gameObject;}
-			if(Tracknumber>DesertStraight.Length && Tracktype=="L")
+			if(Tracknumber>DesertLeft.Length && Tracktype=="L")
 			{Tracknumber=DesertLeft.Length;}
-					if(DesertLeft.Length>0){
+					if(DesertLeft.Length>0 && Tracktype=="L"){
 					Leftobj=DesertLeft[Tracknumber-1].gameObject;		}
-			if(Tracknumber>DesertStraight.Length && Tracktype=="R")
+			if(Tracknumber>DesertRight.Length && Tracktype=="R")
 			{Tracknumber=DesertRight.Length;}
-			if(DesertRight.Length>0){
+			if(DesertRight.Length>0 && Tracktype=="R"){
 			Rightobj=DesertRight[Tracknumber-1].gameObject;}
 			if(Tracktype=="SJ")
 			{
@@ -295,7 +298,7 @@ public class Loopmanager : MonoBehaviour
 			}
 			if(Tracktype=="RJ")
 			{
-				if(Tracknumber>DesertStraightjoint.Length)
+				if(Tracknumber>DesertRightjoint.Length)
 				{
 				Tracknumber=DesertRightjoint.Length;}
 				if(DesertRightjoint.Length>0){
@@ -303,7 +306,7 @@ public class Loopmanager : MonoBehaviour
 			}
 			if(Tracktype=="LJ")
 			{
-				if(Tracknumber>DesertStraightjoint.Length)
+				if(Tracknumber>DesertLeftjoint.Length)
 				{
 				Tracknumber=DesertLeftjoint.Length;}
 				if(DesertLeftjoint.Length>0){
@@ -314,15 +317,15 @@ public class Loopmanager : MonoBehaviour
 			case 4:
 			if(Tracknumber>ForestStraight.Length && Tracktype=="S")
 			{Tracknumber=ForestStraight.Length;}
-			if(ForestStraight.Length>0){
+			if(ForestStraight.Length>0 && Tracktype=="S"){
 			Straightobj=ForestStraight[Tracknumber-1].gameObject;}
-			if(Tracknumber>ForestStraight.Length && Tracktype=="L")
+			if(Tracknumber>ForestLeft.Length && Tracktype=="L")
 			{Tracknumber=ForestLeft.Length;}
-					if(ForestLeft.Length>0){
+					if(ForestLeft.Length>0 && Tracktype=="L"){
 					Leftobj=ForestLeft[Tracknumber-1].gameObject;		}
-			if(Tracknumber>ForestStraight.Length && Tracktype=="R")
+			if(Tracknumber>ForestRight.Length && Tracktype=="R")
 			{Tracknumber=ForestRight.Length;}
-			if(ForestRight.Length>0){
+			if(ForestRight.Length>0 && Tracktype=="R"){
 			Rightobj=ForestRight[Tracknumber-1].gameObject;}
 			if(Tracktype=="SJ")
 			{
@@ -334,7 +337,7 @@ public class Loopmanager : MonoBehaviour
 			}
 			if(Tracktype=="RJ")
 			{
-				if(Tracknumber>ForestStraightjoint.Length)
+				if(Tracknumber>ForestRightjoint.Length)
 				{
 				Tracknumber=ForestRightjoint.Length;}
 				if(ForestRightjoint.Length>0){
@@ -342,7 +345,7 @@ public class Loopmanager : MonoBehaviour
 			}
 			if(Tracktype=="LJ")
 			{
-				if(Tracknumber>ForestStraightjoint.Length)
+				if(Tracknumber>ForestLeftjoint.Length)
 				{
 				Tracknumber=ForestLeftjoint.Length;}
 				if(ForestLeftjoint.Length>0){
@@ -353,16 +356,16 @@ public class Loopmanager : MonoBehaviour
 			case 5:
 			if(Tracknumber>SnowStraight.Length && Tracktype=="S")
 			{Tracknumber=SnowStraight.Length;}
-			if(SnowStraight.Length>0){
+			if(SnowStraight.Length>0 && Tracktype=="S"){
 			Straightobj=SnowStraight[Tracknumber-1].gameObject;}
-			if(Tracknumber>SnowStraight.Length && Tracktype=="L")
+			if(Tracknumber>SnowLeft.Length && Tracktype=="L")
 			{Tracknumber=SnowLeft.Length;}
-			if(SnowLeft.Length>0){
+			if(SnowLeft.Length>0 && Tracktype=="L"){
 			
 					Leftobj=SnowLeft[Tracknumber-1].gameObject;		}
-			if(Tracknumber>SnowStraight.Length && Tracktype=="R")
+			if(Tracknumber>SnowRight.Length && Tracktype=="R")
 			{Tracknumber=SnowRight.Length;}
-			if(SnowRight.Length>0){
+			if(SnowRight.Length>0 && Tracktype=="R"){
 			Rightobj=SnowRight[Tracknumber-1].gameObject;}
 			if(Tracktype=="SJ")
 			{
@@ -374,7 +377,7 @@ public class Loopmanager : MonoBehaviour
 			}
 			if(Tracktype=="RJ")
 			{
-				if(Tracknumber>SnowStraightjoint.Length)
+				if(Tracknumber>SnowRightjoint.Length)
 				{
 				Tracknumber=SnowRightjoint.Length;}
 				if(SnowRightjoint.Length>0){
@@ -382,7 +385,7 @@ public class Loopmanager : MonoBehaviour
 			}
 			if(Tracktype=="LJ")
 			{
-				if(Tracknumber>SnowStraightjoint.Length)
+				if(Tracknumber>SnowLeftjoint.Length)
 				{
 				Tracknumber=SnowLeftjoint.Length;}
 				if(SnowLeftjoint.Length>0){
@@ -487,7 +490,8 @@ public class Loopmanager : MonoBehaviour
 				}
 				if(Isjoint)
 				{
-					Pathcreated [PresentIndex - 1].SetActive (true);
+					// Before piece 0 comes the last piece.
+					Pathcreated [Pathcreated.Count - 1].SetActive (true);
 						
 				}
 			}
@@ -561,13 +565,13 @@ public class Loopmanager : MonoBehaviour
 	
 	/// <summary>
 	/// Scans every piece created so far and adds the first AIreferences found under each one to
-	/// _AllAIref.
+	/// _AllAIref, once.
 	/// </summary>
 	void CheckallAIref()
 	{
 		for(int i=0;i<Pathcreated.Count;i++)
 		{
-			if(Pathcreated[i].GetComponentInChildren<AIreferences>())
+			if(Pathcreated[i].GetComponentInChildren<AIreferences>() && !_AllAIref.Contains(Pathcreated[i].GetComponentInChildren<AIreferences>()))
 			{
 				_AllAIref.Add(Pathcreated[i].GetComponentInChildren<AIreferences>());
 			}

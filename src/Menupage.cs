@@ -187,7 +187,7 @@ public class Menupage : MonoBehaviour {
         CarNameTxt.text = CarName[0];
         CarPowerTxt.text = CarPower[0];
         CarSpeedTxt.text = CarSpeed[0];
-        CarCostTxt.text = "$ "+ CarCost[0];
+        CarCostTxt.text = CarCost[0];
         SelectBtn.SetActive(true);
         if (SelectBtn.GetComponent<BoxCollider>()){
             SelectBtn.GetComponent<BoxCollider>().enabled = true;
@@ -477,8 +477,8 @@ public class Menupage : MonoBehaviour {
             CarCostTxt.text = CarCost[0];
             BuyBtn.SetActive(false);
             SelectBtn.SetActive(true);
-            // newbtn is not switched to SelectBtn here, so a later double tap still moves BuyBtn
-            // until the player changes car.
+            // The Select button now shows, so a double tap moves it.
+            newbtn = SelectBtn;
             UnlockCarsList[Count - 1] = "Unlock";
             PlayerPrefsX.SetStringArray(StoreManager.UnlockCars, UnlockCarsList);
             UpgradePage.obj.coinsText.text = StoreManager.SHOWCOINS().ToString();

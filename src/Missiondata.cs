@@ -259,9 +259,7 @@ public class Missiondata: MonoBehaviour
     }
     public void Resetall()
     {       
-	 // Totalcarhits and Totalcoins are not cleared here, so those counts carry over into the next
-	 // mission.
-	 Assignboostertarget= Assigncarhits= Assigncointarget= Assigncophits= Assigndistancetarget= Assigndoubletarget= Assigninvisibletarget= Assignjumptarget= Assignmagettarget= Assignshieldtarget= Assignstunttarget= Totalboosters= Totalcophits= Totaldistance= Totaldoubles= Totalinvisibles= Totaljumps= Totalmagnets= Totalshields= Totalstunts= 0;
+	 Assignboostertarget= Assigncarhits= Assigncointarget= Assigncophits= Assigndistancetarget= Assigndoubletarget= Assigninvisibletarget= Assignjumptarget= Assignmagettarget= Assignshieldtarget= Assignstunttarget= Totalboosters= Totalcarhits= Totalcoins= Totalcophits= Totaldistance= Totaldoubles= Totalinvisibles= Totaljumps= Totalmagnets= Totalshields= Totalstunts= 0;
 		Timervalue = 0;
 		Missiontype = string.Empty;
 		if(Timerbar){

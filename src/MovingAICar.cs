@@ -188,7 +188,7 @@ public class MovingAICar : MonoBehaviour
 	/// <summary>
 	/// Sleep clears the rigidbody's motion before the wheels come on. Speed gets +30 for 3 s, and
 	/// Makenormalspeed then takes 35 off, so each start leaves the car 5 slower. Resetnow sets it
-	/// back to 30.
+	/// back to its starting value.
 	/// </summary>
 	public void MoveAIenemyCar()
 	{
@@ -210,7 +210,10 @@ public class MovingAICar : MonoBehaviour
 		}
 		Checksound(0,true);
 		InvokeRepeating("Harnnow",0,Random.Range(6,10));
-		Thisaudio.volume = 0.75f;
+		if(Thisaudio)
+		{
+			Thisaudio.volume = 0.75f;
+		}
 		Setmass(1500);
 		Isstarted = true;
 	}
@@ -377,9 +380,9 @@ public class MovingAICar : MonoBehaviour
 			currentWaypoint++;
 			
 			// The car stops two waypoints before the end of the list, not at the last one. A list
-			// of 5 waypoints stops on reaching index 3. If the list has 2 or fewer entries, this
-			// index is never reached, and currentWaypoint can run past the end.
-			if(currentWaypoint == waypoints.Length-2)
+			// of 5 waypoints stops on reaching index 3, or at once when a lane change resumed it
+			// past that index or the list has 2 or fewer entries.
+			if(currentWaypoint >= waypoints.Length-2)
 			{
 				Ismoving = false;
 				Myrigidbody.drag = 10;
@@ -395,6 +398,10 @@ public class MovingAICar : MonoBehaviour
 	/// </summary>
 	public void Resetcar()
 	{
+		// A start's pending speed revert, horn and distance check end with the reset.
+		CancelInvoke("Makenormalspeed");
+		CancelInvoke("Harnnow");
+		CancelInvoke("checkPlayerDistance");
 		Setwheelstatus(false);
 		if(GetComponent<Rigidbody>())
 		{
@@ -414,6 +421,9 @@ public class MovingAICar : MonoBehaviour
 			gameObject.AddComponent<Rigidbody>();
 		}
 		Myrigidbody = GetComponent<Rigidbody>();
+		Vector3 Centertemp = Myrigidbody.centerOfMass;
+		Centertemp.y = vehicleCenterOfMass;
+		Myrigidbody.centerOfMass = Centertemp;
 		Myrigidbody.velocity = Vector3.zero;
 		Myrigidbody.angularVelocity = Vector3.zero;
 		Ismoving = false;
@@ -421,8 +431,7 @@ public class MovingAICar : MonoBehaviour
 		Myrigidbody.transform.localEulerAngles = Initialrot;
 		Myrigidbody.drag = Dragvalue;
 		Myrigidbody.mass = Initialmass;
-		// Resets to a fixed 30, not to the Inspector value saved in Initialspeed.
-		Speedofvehicle = 30;
+		Speedofvehicle = Initialspeed;
 		Bodyobj.gameObject.layer = 8;
 		Starttriggerobj.SetActive(true);
 		Bodyobj.transform.localEulerAngles = Vector3.zero;
@@ -509,6 +518,7 @@ public class MovingAICar : MonoBehaviour
 			CheckAIobj.GetComponent<CheckAIplayers>().CancelInvoke();
 		}
 		CancelInvoke("Harnnow");
+		CancelInvoke("checkPlayerDistance");
 	}
 	void Forwardforce()
 	{
@@ -523,7 +533,7 @@ public class MovingAICar : MonoBehaviour
 	/// </summary>
 	IEnumerator foreceapply(float Direction,float Dirnew)
 	{
-		Myrigidbody.velocity.Normalize();
+		Myrigidbody.velocity = Myrigidbody.velocity.normalized;
 		Myrigidbody.AddForce(Myrigidbody.mass * 100 * Myrigidbody.transform.up);
 		yield return new WaitForSeconds(0.01f);
 		Myrigidbody.AddForce(Myrigidbody.mass * Forwarddirforce * Myrigidbody.transform.forward);
@@ -539,7 +549,7 @@ public class MovingAICar : MonoBehaviour
 			iTween.RotateTo(Bodyobj.gameObject,iTween.Hash("z",70,"y",60,"time",0.5,"delay",0.1,"easetype","Linear","islocal",true));
 		}
 		yield return new WaitForSeconds(0.25f);
-		Myrigidbody.velocity.Normalize();
+		Myrigidbody.velocity = Myrigidbody.velocity.normalized;
 		yield return new WaitForSeconds(0.25f);
 		Myrigidbody.velocity = Vector3.zero;
 	}

@@ -378,6 +378,8 @@ public class Playercollisions : MonoBehaviour
             _playerref.ShowShieldEffect();
 
 			_playerref.Isshield = true;
+            // A new shield ends the grace period of a hit on the old one.
+            Isshielddisabled = false;
             CancelInvoke("Disableshield");
             Invoke("Disableshield", Playercontrols.Shieldtime);
             // Starts the Hideshield/Showshield loop 4 s before expiry, a 0.15 s off and 0.85 s on
@@ -833,9 +835,10 @@ public class Playercollisions : MonoBehaviour
 
         if (col.name == "FrontNBack")
         {
-            // Drag is captured before the coroutine multiplies it, so Slowdowncar can restore the
-            // exact value.
-            Previousdrag = _playerref.Vehicle.GetComponent<Rigidbody>().drag;
+            // Drag is captured before the coroutine multiplies it, and not again while an earlier
+            // contact still holds it raised, so Slowdowncar can restore the exact value.
+            if (_playerref.Vehicle.GetComponent<Rigidbody>().drag != Previousdrag * 20f)
+                Previousdrag = _playerref.Vehicle.GetComponent<Rigidbody>().drag;
             StartCoroutine(Slowdowncar());
         }
 
@@ -1398,13 +1401,12 @@ public class Playercollisions : MonoBehaviour
 		                                                       "easetype", iTween.EaseType.linear));	
 	}
 
-	void Heightcallback(int Newvalue)
+	void Heightcallback(float Newvalue)
 	{
-		// iTween passes a float, which this int signature truncates to whole units.
 		Playercam.Mee.Height = Newvalue;
 	}
 
-	void Distancecallback(int Newvalue)
+	void Distancecallback(float Newvalue)
 	{
 		Playercam.Mee.Distance = Newvalue;
 	}
@@ -1582,6 +1584,7 @@ public class Playercollisions : MonoBehaviour
 			return;
 		}
 
+		bool Wascrashed = _playerref.Iscrashed;
 		Physics.gravity = new Vector3 (0, -25, 0);
 		_playerref.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		_playerref.transform.position = Resetpos;
@@ -1609,9 +1612,12 @@ public class Playercollisions : MonoBehaviour
 			}
 		}
 
-		// Reverses the +8 distance and -3 height applied in Carcrashed.
-		Playercam.Mee.Distance = Playercam.Mee.Distance - 8;
-		Playercam.Mee.Height = Playercam.Mee.Height + 3;
+		// Reverses the +8 distance and -3 height applied in Carcrashed, when there was a crash.
+		if (Wascrashed)
+		{
+			Playercam.Mee.Distance = Playercam.Mee.Distance - 8;
+			Playercam.Mee.Height = Playercam.Mee.Height + 3;
+		}
 
 		// Restores the waypoint index saved at the last Savepoint, so the AI path resumes where
 		// the save happened.
@@ -1859,8 +1865,12 @@ public class Playercollisions : MonoBehaviour
 
 		yield return new WaitForSeconds (3f);
 
-		Isshielddisabled = false;
-		Disableshield ();
+		// A shield collected in the meantime cleared the flag and stays.
+		if (Isshielddisabled)
+		{
+			Isshielddisabled = false;
+			Disableshield ();
+		}
 	}
 
 	/// <summary>

@@ -29,7 +29,8 @@ public class RepairCar : MonoBehaviour {
 	public void ShowRepairPage()
 	{
 
-     	RepairCostTxt.text=RepairCost[RepairCount].ToString();
+		// From the eighth repair of a run on, each costs the last price.
+     	RepairCostTxt.text=RepairCost[Mathf.Min(RepairCount,RepairCost.Length-1)].ToString();
 		RepairCount++;
 		iTween.ScaleTo(this.gameObject, iTween.Hash("x", 1.5, "y", 1.5, "z", 1.5, "time", 0.5, "islocal", true));
 		CountDownStart();

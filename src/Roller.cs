@@ -7,8 +7,8 @@ public class Roller : MonoBehaviour {
 		
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// FixedUpdate is called once per physics step, so the push does not depend on the frame rate
+	void FixedUpdate () {
 		Myobj.AddForce(Myobj.transform.forward * 10.0f);
 	}
 }

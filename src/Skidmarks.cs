@@ -58,8 +58,8 @@ public class Skidmarks : MonoBehaviour
 			if (last.lastIndex == -1)
 			{
 				last.tangent = curr.tangent;
-				last.posl = curr.pos + (Binormal * markWidth / 2);
-				last.posr = curr.pos - (Binormal * markWidth / 2);
+				last.posl = last.pos + (Binormal * markWidth / 2);
+				last.posr = last.pos - (Binormal * markWidth / 2);
 			}
 		}
 		numMarks++;
