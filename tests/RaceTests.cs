@@ -255,6 +255,60 @@ public class RaceTests
 		Wait(14);
 		foreach (var cop in Object.FindObjectsOfType<AIcopcontrol>())
 			Assert.True(cop.Distanceofplayer < 60, cop.name + " at " + cop.Distanceofplayer);
+		// A cop behind and to the left of the player steers right, however far from the origin.
+		var first = Object.FindObjectsOfType<AIcopcontrol>()[0];
+		first.transform.position = Player.transform.position - Player.transform.forward * 10 - Player.transform.right * 5;
+		Wait(0.02f);
+		Assert.True(first.FrontLeftWheel.steerAngle > 2, "steer " + first.FrontLeftWheel.steerAngle);
+	}
+
+	[Fact]
+	public void TrafficStopsAgainstAStoppedCarAndASensorRaisesACarsDragForASecond()
+	{
+		Load("Loopscene1");
+		var van = Find("Van").GetComponent<MovingAICar>();
+		var lorry = Find("Lorry").GetComponent<AIenemycarcontrol>();
+		van.transform.position = lorry.GetComponentInChildren<CheckAIplayers>().transform.position;
+		Wait(0.06f);
+		Assert.Equal(5, van.GetComponent<Rigidbody>().drag);
+		Wait(1.1f);
+		Assert.Equal(0, van.GetComponent<Rigidbody>().drag);
+		Assert.True(Until(() => lorry.Ismoving, 30));
+		van.Applyforce(1f, 0f);
+		van.transform.position = lorry.transform.position + lorry.transform.right * 1.5f;
+		Wait(0.06f);
+		Assert.False(lorry.Ismoving);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TrafficResumedPastItsStopPointStops()
+	{
+		Load("Loopscene1");
+		var van = Find("Van").GetComponent<MovingAICar>();
+		Assert.True(Until(() => van.Ismoving, 20));
+		van.transform.position = van.waypoints[van.waypoints.Length - 2].transform.position;
+		van.GetWaypointsAI();
+		Assert.True(Until(() => !van.Ismoving, 1));
+		NoErrors();
+	}
+
+	[Fact]
+	public void TrafficCarWithoutSoundStartsAndAResetCarKeepsItsSetUp()
+	{
+		Load("Loopscene1");
+		var prefab = Loopmanager.Mee.BeachStraight[0].transform.Find("Traffic").Find("Lorry").gameObject;
+		Object.Destroy(prefab.GetComponent<AudioSource>());
+		prefab.GetComponent<AIenemycarcontrol>().vehicleCenterOfMass = -0.5f;
+		Wait(0.02f);
+		var car = ((GameObject)Object.Instantiate(prefab, new Vector3(500, 0.5f, 0), Quaternion.identity)).GetComponent<AIenemycarcontrol>();
+		Wait(0.02f);
+		car.MoveAIenemyCar();
+		Assert.Equal(1500, car.FrontLeftWheel.mass);
+		car.Resetcar();
+		Wait(0.1f);
+		Assert.Equal(-0.5f, car.GetComponent<Rigidbody>().centerOfMass.y);
+		NoErrors();
 	}
 
 	[Fact]

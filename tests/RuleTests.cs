@@ -71,11 +71,32 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void LoopStringOfOnePieceAndNumbersPastAnArrayTakeThatArraysLastPiece()
+	{
+		Load("Loopscene1");
+		var straight = Loopmanager.Mee.BeachStraight[0];
+		foreach (var (loopstring, straights) in new[] { ("T1S1", 1), ("T1L2", 1), ("T1R2", 2) })
+		{
+			var copy = (GameObject)Object.Instantiate(Loopmanager.Mee.gameObject, Vector3.zero, Quaternion.identity);
+			var loop = copy.GetComponent<Loopmanager>();
+			(loop.Loopstring, loop.Pathcreated) = (loopstring, new System.Collections.Generic.List<GameObject>());
+			loop.BeachStraight = Enumerable.Repeat(straight, straights).ToArray();
+			Wait(0.02f);
+			NoErrors();
+			Assert.Equal(loopstring.Substring(2), Assert.Single(loop.Pathcreated).name);
+		}
+	}
+
+	[Fact]
 	public void MissionCompletesOnlyAtItsTarget()
 	{
 		Load("Loopscene1");
 		var missions = Missiondata.Obj;
+		// Coins taken before a mission starts do not count toward it.
+		missions.Totalcoins = 50;
 		missions.Checkmissiondata();
+		Assert.Equal("Coin", missions.Missiontype);
+		missions.Checkmissionstatus("Coin");
 		Assert.Equal("Coin", missions.Missiontype);
 		missions.Timervalue = 30;
 		missions.Totalcoins = 4;
@@ -106,6 +127,10 @@ public class RuleTests
 		repair.ShowRepairPage();
 		Assert.Equal("1000", Text("Repaircost"));
 		Assert.Equal(3, RepairCar.RepairCount);
+		// Past the eighth repair of a run the price stays at the last one.
+		for (int i = 0; i < 6; i++) repair.ShowRepairPage();
+		Assert.Equal("10000", Text("Repaircost"));
+		NoErrors();
 	}
 
 	[Fact]

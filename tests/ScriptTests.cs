@@ -71,6 +71,14 @@ public class ScriptTests
 		float z = barrel.position.z;
 		Wait(2);
 		Assert.True(barrel.position.z > z);
+		// A pause adds no push: only physics steps push it.
+		var body = barrel.GetComponent<Rigidbody>();
+		float speed = body.velocity.z;
+		Time.timeScale = 0;
+		Wait(1);
+		Time.timeScale = 1;
+		Wait(0.02f);
+		Assert.True(body.velocity.z - speed < 0.01f, "gained " + (body.velocity.z - speed));
 	}
 
 	[Fact]
@@ -130,6 +138,18 @@ public class ScriptTests
 		wall.transform.position = Player.transform.position;
 		Wait(0.06f);
 		Assert.True(Player.Iscrashed);
+	}
+
+	[Fact]
+	public void CameraEasesToTheHeightAndDistanceItIsGiven()
+	{
+		Race();
+		var cam = Playercam.Mee;
+		float height = cam.Height, distance = cam.Distance;
+		Playercollisions.Mee.Changecamvalues(height + 1, distance + 1);
+		Wait(1);
+		Assert.InRange(cam.Height, height + 0.3f, height + 0.7f);
+		Assert.InRange(cam.Distance, distance + 0.3f, distance + 0.7f);
 	}
 
 	[Fact]
