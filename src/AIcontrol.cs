@@ -81,7 +81,7 @@ public class AIcontrol : MonoBehaviour
         }
         // If no point is within 55 units, Currentpoint keeps its old value, held to the last point
         // of a shorter lane.
-        Currentpoint = Mathf.Min(Currentpoint, Points.Length - 1);
+        Currentpoint = Mathf.Clamp(Currentpoint, 0, Points.Length - 1);
         for (int j = 0; j < Points.Length; j++)
         {
             if (Vector3.Distance(transform.position, Points[j].transform.position) < 55)

@@ -30,7 +30,7 @@ public class RepairCar : MonoBehaviour {
 	{
 
 		// From the eighth repair of a run on, each costs the last price.
-     	RepairCostTxt.text=RepairCost[Mathf.Min(RepairCount,RepairCost.Length-1)].ToString();
+     	RepairCostTxt.text=RepairCost[Mathf.Clamp(RepairCount,0,RepairCost.Length-1)].ToString();
 		RepairCount++;
 		iTween.ScaleTo(this.gameObject, iTween.Hash("x", 1.5, "y", 1.5, "z", 1.5, "time", 0.5, "islocal", true));
 		CountDownStart();
